@@ -1,0 +1,29 @@
+using UnityEngine;
+
+/// <summary>
+/// ジャンプ移動
+/// </summary>
+public class ItemColorBallState_Jump : State<ItemColorBall>
+{
+	
+    /// <summary>
+    /// ステート開始
+    /// </summary>
+    public override void OnEnter()
+    {
+    }
+
+    /// <summary>
+    /// ステート終了
+    /// </summary>
+    public override void OnExit()
+    {
+    }
+
+    /// <summary>
+    /// 更新処理
+    /// </summary>
+    private void Update()
+    {
+    }
+}

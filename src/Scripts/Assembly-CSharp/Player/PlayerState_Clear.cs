@@ -1,0 +1,38 @@
+using UnityEngine;
+
+public class PlayerState_Clear : State<Player>
+{
+	bool m_Flag = true;
+
+	public override void OnEnter()
+	{
+		if ( CustomSaveData.save_field.starModeFlag )
+		{
+			if ( GameController.GetInstance().CurrentObject.StarCount >= 3 ) { m_Flag = true; }
+		}
+		else
+		{
+			m_Flag = true;
+		}
+		
+		if ( m_Flag )
+		{
+			Owner.ApplyAnimation( "clear_start" );
+		}
+	}
+
+	public override void OnExit()
+	{
+	}
+
+	void Update()
+	{
+		if ( m_Flag )
+		{
+			if ( Owner.IsAnimComplete( "clear_start" ) )
+			{
+				Owner.ApplyAnimation( "clear_loop" );
+			}
+		}
+	}
+}

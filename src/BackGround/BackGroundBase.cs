@@ -182,7 +182,7 @@ public class BackGroundBase : MonoBehaviour
 		}
 		return true;
 	}
-	public static void GetColor(KIND kind,ref Color color,ref string spriteName,bool blank)
+	public static void GetColor(KIND kind,ref Color color,ref string spriteName,bool blank = false)
 	{
 		if(kind == KIND.RED) {
 			color = Common.GetColor(253,122,112);

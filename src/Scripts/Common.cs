@@ -813,7 +813,7 @@ public static class Common
 		いどういする処理
 
 	*/
-	public static void Move(Player.DIR dir, ref int posX, ref int posY, int dis)
+	public static void Move(Player.DIR dir, ref int posX, ref int posY, int dis = 1)
 	{
 		if (dir == Player.DIR.LEFT) {
 				posX = posX - dis;

@@ -416,7 +416,7 @@ public class GameController : GameControllerBase
         if (m_Player != null)
         {
             m_Player.transform.parent = PanelRoot.transform;
-            m_Player.Init(stageData);
+            m_Player.Init(stageData, false);
             CurrentObject = m_Player;
         }
         return true;

@@ -103,7 +103,7 @@ public class UISNS : UIController
 		NGUITools.SetActive( m_GooglePlusButton, isGooglePlus );
 
 		// LineとWhatsAppはどちらかの表示なので、常にWhatsAppが右の位置に来るように調整
-		if( ApplicationManager.CurrentLanguage != SystemLanguage.Japanese ) {
+		if( ApplicationManager.CurrentLanguage != MessageData.LANGUAGE.JAPAN ) {
 			m_LineButton.transform.localPosition = new Vector3(80.0f, 0, 2);
 			m_WhatsAppButton.transform.localPosition = new Vector3(0, 0, 2);
 		} else {

@@ -374,7 +374,7 @@ public class UIResultClear : UIRetryMenuBase
 			Singleton<GooglePlayGameService>.I.UnlockAchievement("<ACHIEVEMENT_ID_CONTINUE_60>", 100.0f);
 		}
 		var n = GameController.GetInstance().CurrentObject.GetPlayerKind();
-		if (n == BackGroundBase.KIND.STANDARD) {
+		if (n == BackGroundBase.KIND.RED) {
 			Singleton<GooglePlayGameService>.I.UnlockAchievement("<ACHIEVEMENT_ID_COLOR_BALL_1>", 100.0f);
 		}
 		else if (n == BackGroundBase.KIND.BLUE) {

@@ -45,6 +45,23 @@ public sealed class HostRun
 		return dir;
 	}
 
+	/// <summary>A save folder as a player leaves it: the stages up to lastStage (world*100+stage) cleared
+	/// with the given stars, every tutorial seen, plus custom save fields given as JSON members.</summary>
+	public static string SavedGame(int lastStage, int stars = 0, string fields = "", int playCount = 1)
+	{
+		var cleared = new List<string>();
+		for (int world = 1; world <= 4; world++)
+			for (int stage = 1; stage <= 20; stage++)
+				if (world * 100 + stage <= lastStage) cleared.Add("\"" + (world * 100 + stage) + "\":" + stars);
+		var tutorials = Enumerable.Range(0, 20).Select(i => "\"" + i + "\":true");
+		string custom = "{\"stageCleared\":{" + string.Join(",", cleared) + "},\"tutorials\":{" + string.Join(",", tutorials) + "}" + fields + "}";
+		string system = "{\"m_CustomSaveDataVersion\":\"SaveData_9999\",\"m_PlayCount\":" + playCount + "}";
+		string dir = NewSaveDir();
+		File.WriteAllText(Path.Combine(dir, "prefs.json"), Newtonsoft.Json.JsonConvert.SerializeObject(
+			new Dictionary<string, string> { { "SystemSaveData_10", system }, { "SaveData_9999", custom } }));
+		return dir;
+	}
+
 	/// <summary>The output printed after the n-th command ("> " lines; 0 is the boot).</summary>
 	public string After(int n)
 	{

@@ -1,0 +1,310 @@
+using System;
+using System.IO;
+using Xunit;
+
+/// <summary>One short test a job of the game (shared/JOBS.md), each played through the host as a player would.</summary>
+public class JobTests
+{
+	const string Title = "click Panel Title Portrait/Button Start\n";
+
+	[Fact]
+	public void Boot_CountsTheBootAndOpensTheTitle()
+	{
+		var first = HostRun.Play("show");
+		first.Has("[Sound] BGM TITLE");
+		Assert.Contains("state: app=MENU", first.After(0));
+		Assert.Contains("\\\"m_PlayCount\\\":1", first.Prefs);
+		var second = HostRun.Play("show", first.SaveDir);
+		Assert.Contains("\\\"m_PlayCount\\\":2", second.Prefs);
+	}
+
+	[Fact]
+	public void TitleMenu_OpensItsScreensAndEscapeQuits()
+	{
+		var run = HostRun.Play(@"
+click Panel Title Portrait/Button HowTo
+click Panel HowTo/Button Close
+click Panel Title Portrait/Button SNS
+click Panel SNS/Button Close
+click Panel Title Portrait/Button Recommend
+click Panel RecommendApp/Button Close
+click Panel Title Portrait/Button Achievement
+" + Title + "key escape");
+		Assert.Contains("screens: Panel Title Portrait, Panel HowTo", run.After(1));
+		Assert.Contains("Panel SNS", run.After(3));
+		Assert.Contains("webview: http://127.0.0.1:", run.After(5));
+		Assert.Contains("ads/pickuplist", run.After(5));
+		Assert.Contains("[Social] ShowAchievementsUI", run.After(7));
+		Assert.Contains("app=STAGESELECT", run.After(8));
+		Assert.DoesNotContain("[Application] Quit", run.After(9));
+		var offline = HostRun.Play("click Panel Title Portrait/Button Recommend\nkey escape", null, "CHROMA_NETWORK", "off");
+		Assert.Contains("[Native] ShowMessage(", offline.After(1));
+		Assert.DoesNotContain("ads/pickuplist", offline.Output);
+		Assert.Contains("[Application] Quit", offline.After(2));
+	}
+
+	[Fact]
+	public void StageSelect_ShowsLocksWorldsAndSavesTheSoundSetting()
+	{
+		var run = HostRun.Play(Title + @"
+click Stage2
+click Button Next
+click Button Prev
+click Panel Stage Select Portrait/StageGroup/Button Sound
+click Panel Stage Select Portrait/StageGroup/Button Close
+" + Title + "click Stage1");
+		Assert.Contains("is not enabled", run.After(2));
+		Assert.Contains("World 2", run.After(3));
+		Assert.Contains("World 1", run.After(4));
+		Assert.Contains("\\\"m_BGMEnabled\\\":false", run.Prefs);
+		Assert.Contains("app=MENU", run.After(6));
+		Assert.Contains("stage: 1 world=1", run.After(8));
+	}
+
+	[Fact]
+	public void PlayAndClear_FirstStageByItsSwipesSavesTheClear()
+	{
+		var run = HostRun.Play(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "first-stage.txt")), null, "CHROMA_ADS_STATUS", "DAY");
+		string clear = run.AfterLast("swipe up");
+		Assert.Contains("game=CLEAR", clear);
+		Assert.Contains("Panel Result Clear Portrait", clear);
+		Assert.Matches(@"board:\n(  BBBBB  \S+\n){5}", clear);
+		Assert.Contains("\\\"stageCleared\\\":{\\\"101\\\":0}", run.Prefs);
+	}
+
+	[Theory]
+	[InlineData("Stage21", "swipe right", "CONVAIR")]
+	[InlineData("Stage31", "swipe down\nswipe right", "JUMP")]
+	[InlineData("Stage41", "swipe right\nswipe left", "VACUUM")]
+	[InlineData("Stage51", "swipe right\nswipe up", "COLORBALL")]
+	[InlineData("Stage61", "swipe right\nswipe up", "TUNNEL_IN")]
+	public void Gimmicks_EachGimmickStageClearsWithItsStarsInStarMode(string stage, string swipes, string sound)
+	{
+		string world = stage == "Stage21" || stage == "Stage31" ? "click Button Next\n" : stage == "Stage61" ? "click Button Next\nclick Button Next\nclick Button Next\n" : "click Button Next\nclick Button Next\n";
+		var run = HostRun.Play(Title + world + "click " + stage + "\n" + swipes, HostRun.SavedGame(420));
+		run.Has("[Sound] SE " + sound);
+		string last = run.After(run.Output.Split("\n> ").Length - 1);
+		Assert.Contains("game=CLEAR", last);
+		Assert.Contains("stars: 3", last);
+	}
+
+	[Fact]
+	public void Fail_FallRestartsTheStageAndUsedUpInksAreGameOver()
+	{
+		var run = HostRun.Play(Title + "click Stage3\nswipe left\nswipe down\nswipe left\nswipe right\nswipe up", HostRun.SavedGame(102));
+		Assert.Contains("player WAIT>MOVE>FALL>FALL_COMPLETE", run.After(3));
+		Assert.Contains("GAMEOVER>STAGE_INIT>PLAYER_WAIT", run.After(3));
+		Assert.Contains("pos=0,0 lose=1", run.After(3));
+		Assert.Contains("button=on", run.After(4));
+		Assert.Contains("button=pulse", run.After(5));
+		Assert.Contains("GAMEOVER>STAGE_INIT", run.After(7));
+		Assert.Contains("moves=0 hint=off color=GREEN pos=0,0 lose=4", run.After(7));
+	}
+
+	[Fact]
+	public void Hints_YesUsesAHintAndRefusesOtherSwipesNoReturnsZeroRefuses()
+	{
+		var run = HostRun.Play(Title + @"click Stage3
+tap GameUI/PressHint
+click Panel Dialog/Button No
+tap GameUI/PressHint
+click Panel Dialog/Button Yes
+swipe left
+swipe up
+swipe right
+swipe down", HostRun.SavedGame(102));
+		Assert.Contains("dialog: ", run.After(3));
+		Assert.Contains("game=PLAYER_WAIT", run.After(4));
+		Assert.Contains("hint=off", run.After(4));
+		Assert.Contains("hints: 5", run.After(4));
+		Assert.Contains("hint=UP", run.After(6));
+		Assert.Contains("hints: 4", run.After(6));
+		Assert.Contains("moves=0", run.After(7));
+		Assert.Contains("game=CLEAR", run.After(10));
+		Assert.Contains("\\\"hintCount\\\":4", run.Prefs);
+
+		var none = HostRun.Play(Title + "click Stage3\ntap GameUI/PressHint", HostRun.SavedGame(102, 0, ",\"hintCount\":0"));
+		Assert.DoesNotContain("dialog:", none.After(3));
+		Assert.Contains("game=PLAYER_WAIT", none.After(3));
+	}
+
+	[Fact]
+	public void Tutorials_ShowOnTheFirstPlayOnly()
+	{
+		var run = HostRun.Play(Title + "click Stage1\nclick Panel Dialog/Button OK\nswipe right\nclick Panel Dialog/Button OK\nclick Panel Dialog/Button OK\nswipe up");
+		Assert.Contains("dialog: ", run.After(2));
+		Assert.Contains("game=TUTORIAL", run.After(2));
+		var again = HostRun.Play(Title + "click Stage1", run.SaveDir);
+		Assert.DoesNotContain("dialog:", again.After(2));
+		Assert.Contains("game=PLAYER_WAIT", again.After(2));
+	}
+
+	[Fact]
+	public void Pause_StopsTimeAndItsButtonsLeadOn()
+	{
+		var run = HostRun.Play(Title + @"click Stage3
+swipe up
+tap GameUI/PressPause
+click Panel Pause Menu Portrait/Button Close
+key escape
+click Panel Pause Menu Portrait/Button Retry
+key escape
+click Panel Pause Menu Portrait/Button StageSelect
+click Stage3
+key escape
+click Panel Pause Menu Portrait/Button Title", HostRun.SavedGame(102));
+		Assert.Contains("game=PAUSE", run.After(4));
+		Assert.Contains("paused", run.After(4));
+		Assert.Contains("passed: game PAUSE>PLAYER_WAIT", run.After(5));
+		Assert.Contains("pos=0,2", run.After(5));
+		Assert.Contains("game=PAUSE", run.After(6));
+		Assert.Contains("moves=0", run.After(7));
+		Assert.Contains("pos=0,0", run.After(7));
+		Assert.Contains("app=STAGESELECT", run.After(9));
+		Assert.Contains("app=MENU", run.After(12));
+	}
+
+	[Fact]
+	public void Result_NextStageAndTheEndOfAWorldAsksForAReview()
+	{
+		var next = HostRun.Play(Title + "click Stage3\nswipe up\nswipe right\nswipe down\nclick Button Next Icon", HostRun.SavedGame(102));
+		Assert.Contains("game=CLEAR", next.After(5));
+		Assert.Contains("stage: 4 world=1", next.After(6));
+
+		var review = HostRun.Play(Title + "click Stage20\nswipe up\nswipe right\nswipe down\nclick Panel Dialog/Button Yes", HostRun.SavedGame(119));
+		Assert.Contains("dialog: You cleared World 1", review.After(5));
+		Assert.Contains("[OpenURL] market://details?id=com.example.chroma", review.After(6));
+		Assert.Contains("hints: 8", review.After(6));
+
+		var last = HostRun.Play(Title + "click Button Next\nclick Button Next\nclick Button Next\nclick Stage80\nswipe right\nswipe left\nclick Panel Dialog/Button No\nclick Panel Dialog/Button OK\nclick Button Next Icon", HostRun.SavedGame(419));
+		Assert.Contains("dialog: Star mode unlocked", last.After(8));
+		Assert.Contains("\\\"starModeFlag\\\":true", last.Prefs);
+		Assert.Contains("stage: 1 world=1", last.After(10));
+		Assert.Contains("items: INK_BLUE@3,3 ACHIVEMENT_STAR", last.After(10));
+	}
+
+	[Fact]
+	public void Ranking_NameIsCheckedThenTheServersListsAreShown()
+	{
+		string scores = Path.Combine(HostRun.NewSaveDir(), "scores.json");
+		File.WriteAllText(scores, "[" + Score("zed9", 500, DateTime.UtcNow) + "," + Score("old7", 900, DateTime.UtcNow.AddDays(-10)) + "]");
+		var run = HostRun.Play(@"click Panel Title Portrait/Button Ranking
+type Panel Register Ranking Portrait/Input Name ""ab c""
+click Panel Register Ranking Portrait/Button OK
+click Panel Name Alert/Button OK
+type Panel Register Ranking Portrait/Input Name abc1
+click Panel Register Ranking Portrait/Button OK
+click Button TopRanker", null, "CHROMA_SERVER_DATA", scores);
+		Assert.Contains("Label Alert: ", run.After(3));
+		Assert.Contains("app=MENU", run.After(3));
+		Assert.Contains("app=RANKING", run.After(6));
+		Assert.Contains("Item_00/Label Name: zed9", run.After(6));
+		Assert.DoesNotContain("old7", run.After(6));
+		Assert.Contains("Item_00/Label Name: old7", run.After(7));
+		Assert.Contains("Item_01/Label Name: zed9", run.After(7));
+		Assert.Contains("\\\"m_UserName\\\":\\\"abc1\\\"", run.Prefs);
+	}
+
+	static string Score(string name, int score, DateTime time)
+	{
+		return "{\"AppId\":1,\"RankingId\":0,\"UserKey\":\"" + name + "\",\"UserName\":\"" + name + "\",\"Data\":\"1\",\"Sends\":[{\"Score\":" + score + ",\"Time\":\"" + time.ToString("o") + "\"}]}";
+	}
+
+	[Fact]
+	public void Sound_WorldMusicPlaysAndTheSettingSilencesIt()
+	{
+		var on = HostRun.Play(Title + "click Button Next\nclick Stage21", HostRun.SavedGame(120));
+		Assert.Contains("[Sound] BGM SELECT", on.After(1));
+		Assert.Contains("[Sound] BGM WORLD2", on.After(3));
+		var off = HostRun.Play(Title + "click Panel Stage Select Portrait/StageGroup/Button Sound\nclick Stage1\nswipe up", HostRun.SavedGame(120));
+		Assert.DoesNotContain("[Sound]", off.After(3) + off.After(4));
+	}
+
+	[Fact]
+	public void Saves_SurviveARestartAndAnotherVersionDropsTheCustomData()
+	{
+		var run = HostRun.Play(Title + "click Stage3\nswipe up\nswipe right\nswipe down", HostRun.SavedGame(102, 0, ",\"hintCount\":2"));
+		Assert.Contains("\\\"103\\\":0", run.Prefs);
+		var again = HostRun.Play(Title + "click Stage4", run.SaveDir);
+		Assert.Contains("stage: 4 world=1", again.After(2));
+		Assert.Contains("hints: 2", again.After(2));
+
+		File.WriteAllText(Path.Combine(run.SaveDir, "prefs.json"), run.Prefs.Replace("SaveData_9999", "SaveData_1000"));
+		var other = HostRun.Play(Title + "click Stage4", run.SaveDir);
+		Assert.Contains("is not enabled", other.After(2));
+		Assert.Contains("hints: 5", other.After(2));
+		Assert.Contains("\\\"m_PlayCount\\\":4", other.Prefs);
+	}
+
+	[Fact]
+	public void Rewards_ShareAwayLongEnoughAndTheBootIntervalGrantHints()
+	{
+		var run = HostRun.Play(@"click Panel Title Portrait/Button SNS
+click Panel SNS/Button Twitter
+background
+wait 21
+foreground
+background
+foreground");
+		Assert.Contains("[Native] TrackPageView(\"/reward/sns\")", run.After(5));
+		Assert.Contains("hints: 8", run.After(5));
+		Assert.DoesNotContain("/reward/", run.After(7));
+
+		var boots = HostRun.Play(Title, HostRun.SavedGame(101, 0, "", 4));
+		Assert.Contains("dialog: ", boots.After(1));
+		Assert.Contains("app=MENU", boots.After(1));
+	}
+
+	[Fact]
+	public void Sharing_BuildsMessagesOpensShareUrlsAndSurvivesAFailedSignIn()
+	{
+		var run = HostRun.Play(@"click Panel Title Portrait/Button SNS
+click Panel SNS/Button Line
+click Panel SNS/Button Facebook
+click Panel SNS/Button GooglePlus
+click Panel SNS/Button Twitter");
+		Assert.Contains("is not visible", run.After(2));
+		Assert.Contains("[Native] postFacebook(\"https://play.google.com/store/apps/details?id=com.example.chroma\", \"Chroma\", \"Paint the whole board", run.After(3));
+		Assert.Contains("[Native] signInGooglePlus()", run.After(4));
+		Assert.Contains("[OpenURL] https://twitter.com/intent/tweet?text=Paint%20the%20whole%20board", run.After(5));
+		Assert.Contains("%23Chroma", run.After(5));
+	}
+
+	[Fact]
+	public void Ads_PauseMenuAdsPageAndOpenTheAdNoNetworkNoRequest()
+	{
+		var run = HostRun.Play(Title + "click Stage3\nkey escape\nclick Panel Ads/AdSprite\nclick Panel Ads/Button Next\nclick Panel Ads/AdSprite", HostRun.SavedGame(102));
+		Assert.Contains("ads/create", run.After(0));
+		Assert.Contains("[OpenURL] ", run.After(4));
+		string first = run.After(4).Split("[OpenURL] ")[1].Split('\n')[0];
+		string second = run.After(6).Split("[OpenURL] ")[1].Split('\n')[0];
+		Assert.NotEqual(first, second);
+		var offline = HostRun.Play("show", null, "CHROMA_NETWORK", "off");
+		Assert.DoesNotContain("ads/create", offline.Output);
+	}
+
+	[Fact]
+	public void FortuneTelling_FirstBootOfTheDayThenTitle()
+	{
+		var run = HostRun.Play("click Panel FortuneTelling Portrait/Button Title", null, "CHROMA_ADS_STATUS", "DAY");
+		Assert.Contains("app=FORTUNETELLING", run.After(0));
+		Assert.Contains("app=MENU", run.After(1));
+		var again = HostRun.Play("show", run.SaveDir, "CHROMA_ADS_STATUS", "DAY");
+		Assert.Contains("app=MENU", again.After(0));
+	}
+
+	[Fact]
+	public void Ex2dGui_TouchesOnTheGameButtonsReachGameUi()
+	{
+		var run = HostRun.Play(Title + @"click Stage3
+swipe up
+tap GameUI/PressRetry
+tap GameUI/PressPause
+click Panel Pause Menu Portrait/Button Close
+tap GameUI/PressStageSelect", HostRun.SavedGame(102));
+		Assert.Contains("pos=0,2", run.After(3));
+		Assert.Contains("pos=0,0", run.After(4));
+		Assert.Contains("game=PAUSE", run.After(5));
+		Assert.Contains("app=STAGESELECT", run.After(7));
+	}
+}

@@ -14,6 +14,9 @@ namespace UnityEngine
 		public static Action<string> Output = Console.WriteLine;
 		public static readonly List<string> OpenedUrls = new List<string>();
 		public static int Frame { get; private set; }
+		// WWW requests still waiting for their answer
+		public static int PendingRequests { get { return System.Threading.Volatile.Read(ref s_PendingRequests); } }
+		internal static int s_PendingRequests;
 		public static bool QuitRequested { get; set; }
 		public static string ResourcesFolder = Path.Combine(AppContext.BaseDirectory, "Resources");
 		public static string PrefsFolder

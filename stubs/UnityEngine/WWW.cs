@@ -25,6 +25,7 @@ namespace UnityEngine
 		public WWW(string url, byte[] postData, Dictionary<string, string> headers)
 		{
 			this.url = url;
+			System.Threading.Interlocked.Increment(ref UnityHost.s_PendingRequests);
 			m_Task = Run(url, postData, headers);
 		}
 
@@ -56,6 +57,7 @@ namespace UnityEngine
 			{
 				m_Error = e is TaskCanceledException ? "Request timeout" : (e.InnerException ?? e).Message;
 			}
+			finally { System.Threading.Interlocked.Decrement(ref UnityHost.s_PendingRequests); }
 		}
 
 		// a coroutine that yields this WWW goes on once it is done (the frame waits for it)

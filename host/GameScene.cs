@@ -428,8 +428,10 @@ public static class GameScene
 	{
 		if (s_Atlas == null)
 		{
-			s_Atlas = ScriptableObject.CreateInstance<exAtlas>();
-			s_Atlas.name = "GameAtlas";
+			// The game's atlas data (Resources/Atlas/Game), extended with the host's placeholder sprites.
+			s_Atlas = Resources.Load("Atlas/Game", typeof(exAtlas)) as exAtlas ?? ScriptableObject.CreateInstance<exAtlas>();
+			s_Atlas.name = "Game";
+			if (s_Atlas.spriteNames != null) s_SpriteNames.AddRange(s_Atlas.spriteNames);
 		}
 		foreach (string name in sprites)
 		{

@@ -24,6 +24,7 @@ public static class HostSettings
 	public static void Load()
 	{
 		ApiUrl = Env("CHROMA_API_URL", null);
+		if (ApiUrl != null && !ApiUrl.EndsWith("/")) ApiUrl += "/";
 		int.TryParse(Env("CHROMA_API_PORT", "0"), out ApiPort);
 		SaveDir = Env("CHROMA_SAVE_DIR", "save");
 		Network = Env("CHROMA_NETWORK", "on").ToLowerInvariant() != "off";
@@ -41,6 +42,7 @@ public static class HostSettings
 public static class Program
 {
 	const float Step = 1f / 30f;
+	const float ClickTime = 2f;	// game time a click, tap or key at least runs (fades, BGM cross-fades)
 	static bool s_Background;
 	static bool s_Quit;
 	static Dictionary<string, string> s_Labels = new Dictionary<string, string>();
@@ -110,9 +112,10 @@ public static class Program
 			case "click": Click(arg); break;
 			case "tap": Tap(arg); break;
 			case "key": Key(arg); break;
-			case "wait": Wait(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture)); break;
+			case "wait":
+			case "sleep": Wait(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture)); break;
 			case "background": s_Background = true; UnityHost.ApplicationPause(true); break;
-			case "foreground": s_Background = false; UnityHost.ApplicationPause(false); Settle(0.3f, 0.5f, 10f); break;
+			case "foreground": s_Background = false; UnityHost.ApplicationPause(false); Settle(ClickTime, 0.5f, 10f); break;
 			case "type": TypeText(arg); break;
 			case "link": Link(arg); break;
 			case "quit": UnityHost.ApplicationQuit(); s_Quit = true; break;
@@ -159,7 +162,7 @@ public static class Program
 		}
 		if (view == null) throw new ArgumentException("no web view open");
 		view.CallFromJS(url);
-		Settle(0.3f, 0.5f, 10f);
+		Settle(ClickTime, 0.5f, 10f);
 	}
 
 	static void Swipe(string dir)
@@ -206,13 +209,18 @@ public static class Program
 		go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
 		go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
 		go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
-		Settle(0.3f, 0.5f, 10f);
+		Settle(ClickTime, 0.5f, 10f);
 	}
 
 	static void Tap(string path)
 	{
 		GameObject go = FindPath(path);
 		if (go == null) throw new ArgumentException("no object " + path);
+		if (!go.activeInHierarchy)
+		{
+			Console.WriteLine("tap: " + path + " is not visible");
+			return;
+		}
 		EX2D_GUIController gui = go.GetComponentInParent<EX2D_GUIController>();
 		Camera cam = gui != null && gui.GUICamera != null ? gui.GUICamera : Camera.main;
 		Vector3 pos = cam.WorldToScreenPoint(go.transform.position);
@@ -222,7 +230,7 @@ public static class Program
 		Frame();
 		UnityHost.SetMouse(pos, false);
 		Frame();
-		Settle(0.3f, 0.5f, 10f);
+		Settle(ClickTime, 0.5f, 10f);
 	}
 
 	static void Key(string name)
@@ -233,7 +241,7 @@ public static class Program
 		Frame();
 		UnityHost.SetKey(key, false);
 		Frame();
-		Settle(0.3f, 0.5f, 10f);
+		Settle(ClickTime, 0.5f, 10f);
 	}
 
 	// Runs frames for the given game time; the wall clock passes too (the game reads DateTime.Now).
@@ -275,6 +283,12 @@ public static class Program
 		float stable = 0;
 		for (float t = 0; t < max && !s_Quit; t += Step)
 		{
+			if (UnityHost.PendingRequests > 0)
+			{
+				// The server has not answered yet: let real time pass; the cap waits too (WWW times out by itself).
+				System.Threading.Thread.Sleep(2);
+				t -= Step;
+			}
 			Frame();
 			string sig = Signature();
 			stable = sig == last ? stable + Step : 0;
@@ -286,6 +300,7 @@ public static class Program
 	static bool Busy()
 	{
 		if (App.UI != null && App.UI.CheckFade()) return true;
+		if (UnityHost.PendingRequests > 0 || !UIManager.InterstitialStateComp) return true;	// waiting for the server
 		GameController gc = GameController.I;
 		if (gc == null) return false;
 		switch (gc.GetCurrentStateNo())
@@ -367,18 +382,20 @@ public static class Program
 		catch (Exception) { return "?"; }
 	}
 
+	// Each row: the tiles' colours, then what stands on them (P player, item letters, '.' nothing); top row first.
 	static void PrintBoard(GameController gc, int width, int height)
 	{
 		var items = new List<string>();
 		Console.WriteLine("board:");
 		for (int y = height - 1; y >= 0; y--)
 		{
-			var row = new StringBuilder("  ");
+			var tiles = new StringBuilder("  ");
+			var things = new StringBuilder("  ");
 			for (int x = 0; x < width; x++)
 			{
-				char c = '.';
 				BackGroundBase bg = BackGroundManager.GetInstance().GetObject(x, y);
-				if (bg != null) c = ColorLetter(bg.GetBlockKind());
+				tiles.Append(bg != null ? ColorLetter(bg.GetBlockKind()) : '.');
+				char c = '.';
 				ItemBase item = ItemManager.GetInstance().GetObject(x, y);
 				if (item != null)
 				{
@@ -386,9 +403,9 @@ public static class Program
 					items.Add(item.GetKind() + "@" + x + "," + y);
 				}
 				if (gc.CurrentObject.GetPositionX() == x && gc.CurrentObject.GetPositionY() == y) c = 'P';
-				row.Append(c);
+				things.Append(c);
 			}
-			Console.WriteLine(row.ToString());
+			Console.WriteLine(tiles.ToString() + things.ToString());
 		}
 		Console.WriteLine("items: " + string.Join(" ", items));
 	}
@@ -547,35 +564,40 @@ public static class Program
 		return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
 	}
 
-	// An object by path: its name last, with the other names as ancestors in order (not necessarily direct):
-	// "Common/UI Root (2D) Portrait/Anchor Center/Panel Dialog/Scale/Panel Common/Button OK" or "Panel Dialog/Button OK".
-	// Active objects first, in scene order.
+	// An object by path: its name last, with the other names as ancestors in order. A path whose names are
+	// the object's direct parents ("Panel Dialog/Scale/Panel Common/Button OK", or a full path from a root)
+	// wins over one that skips some ("Panel Dialog/Button OK"); but active objects first, then scene order.
 	static GameObject FindPath(string path)
 	{
 		string[] names = path.Trim('/').Split('/');
-		GameObject found = null, inactive = null;
+		GameObject[] best = new GameObject[4];	// [direct, active], [skipping, active], [direct, inactive], [skipping, inactive]
 		foreach (GameObject root in UnityHost.Roots)
 		{
-			FindIn(root.transform, names, ref found, ref inactive);
+			FindIn(root.transform, names, best);
 		}
-		return found ?? inactive;
-	}
-
-	static void FindIn(Transform t, string[] names, ref GameObject found, ref GameObject inactive)
-	{
-		if (t.name == names[names.Length - 1] && Matches(t.parent, names, names.Length - 2))
+		foreach (GameObject go in best)
 		{
-			if (t.gameObject.activeInHierarchy) { if (found == null) found = t.gameObject; }
-			else if (inactive == null) inactive = t.gameObject;
+			if (go != null) return go;
 		}
-		for (int i = 0; i < t.childCount; i++) FindIn(t.GetChild(i), names, ref found, ref inactive);
+		return null;
 	}
 
-	static bool Matches(Transform t, string[] names, int i)
+	static void FindIn(Transform t, string[] names, GameObject[] best)
+	{
+		if (t.name == names[names.Length - 1] && Matches(t.parent, names, names.Length - 2, false))
+		{
+			int i = (Matches(t.parent, names, names.Length - 2, true) ? 0 : 1) + (t.gameObject.activeInHierarchy ? 0 : 2);
+			if (best[i] == null) best[i] = t.gameObject;
+		}
+		for (int c = 0; c < t.childCount; c++) FindIn(t.GetChild(c), names, best);
+	}
+
+	static bool Matches(Transform t, string[] names, int i, bool direct)
 	{
 		if (i < 0) return true;
 		if (t == null) return false;
-		return Matches(t.parent, names, t.name == names[i] ? i - 1 : i);
+		if (t.name == names[i]) return Matches(t.parent, names, i - 1, direct);
+		return !direct && Matches(t.parent, names, i, direct);
 	}
 
 	static string OneLine(string s)

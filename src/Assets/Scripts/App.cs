@@ -37,13 +37,7 @@ public static class App
 	/// </summary>
 	public static SoundManager Sound
 	{
-		get {
-			if( m_Sound == null )
-			{
-				m_Sound = UnityEngine.Object.FindObjectOfType( typeof(SoundManager) ) as SoundManager;
-			}
-			return m_Sound;
-		}
+		get { return Find( ref m_Sound ); }
 	}
 
 	/// <summary>
@@ -66,13 +60,7 @@ public static class App
 	/// </summary>
 	public static ApplicationManager State
 	{
-		get {
-			if( m_State == null )
-			{
-				m_State = UnityEngine.Object.FindObjectOfType( typeof(ApplicationManager) ) as ApplicationManager;
-			}
-			return m_State;
-		}
+		get { return Find( ref m_State ); }
 	}
 
 	/// <summary>
@@ -80,13 +68,19 @@ public static class App
 	/// </summary>
 	public static RankingController Ranking
 	{
-		get {
-			if( m_Ranking == null )
-			{
-				m_Ranking = UnityEngine.Object.FindObjectOfType( typeof(RankingController) ) as RankingController;
-			}
-			return m_Ranking;
+		get { return Find( ref m_Ranking ); }
+	}
+
+	/// <summary>
+	/// シーンにある T を探してキャッシュする.
+	/// </summary>
+	private static T Find<T>( ref T cache ) where T : UnityEngine.Object
+	{
+		if( cache == null )
+		{
+			cache = UnityEngine.Object.FindObjectOfType( typeof(T) ) as T;
 		}
+		return cache;
 	}
 
 	/// <summary>

@@ -369,7 +369,10 @@ public static class GameScene
 			loop.AddComponent<ParticleSystem>();
 			s.ParticlePrefab = Prefab(loop);
 			GameObject once = Node("StarParticleOneShot", null, Vector3.zero);
-			once.AddComponent<ParticleSystem>();
+			ParticleSystem burst = once.AddComponent<ParticleSystem>();
+			burst.loop = false;
+			burst.duration = 0.5f;
+			burst.startLifetime = 0.5f;
 			once.AddComponent<AutoRemover>();
 			s.ParticleOneShotPrefab = Prefab(once);
 			item = s;

@@ -118,6 +118,7 @@ public static class Program
 			case "foreground": s_Background = false; UnityHost.ApplicationPause(false); Settle(ClickTime, 0.5f, 10f); break;
 			case "type": TypeText(arg); break;
 			case "link": Link(arg); break;
+			case "tree": Tree(arg); break;
 			case "quit": UnityHost.ApplicationQuit(); s_Quit = true; break;
 			case "show": break;
 			default: Console.WriteLine("error: unknown command " + w[0]); return;
@@ -163,6 +164,29 @@ public static class Program
 		if (view == null) throw new ArgumentException("no web view open");
 		view.CallFromJS(url);
 		Settle(ClickTime, 0.5f, 10f);
+	}
+
+	// tree <path>: the object's subtree, a line each: indent, name, (inactive), local position, z rotation,
+	// and the components of the game's own types.
+	static void Tree(string path)
+	{
+		GameObject go = FindPath(path);
+		if (go == null) throw new ArgumentException("no object " + path);
+		PrintTree(go.transform, 0);
+	}
+
+	static void PrintTree(Transform t, int depth)
+	{
+		var names = new List<string>();
+		foreach (Component c in t.GetComponents<Component>())
+		{
+			if (c != null && c.GetType().Assembly == typeof(GameController).Assembly) names.Add(c.GetType().Name);
+		}
+		Vector3 p = t.localPosition;
+		Console.WriteLine(string.Format(System.Globalization.CultureInfo.InvariantCulture, "tree: {0}{1}{2} pos={3:0.0},{4:0.0},{5:0.0} rot={6:0.0}{7}",
+			new string(' ', depth * 2), t.name, t.gameObject.activeSelf ? "" : " (inactive)", p.x, p.y, p.z, t.localEulerAngles.z,
+			names.Count > 0 ? " [" + string.Join(", ", names) + "]" : ""));
+		for (int i = 0; i < t.childCount; i++) PrintTree(t.GetChild(i), depth + 1);
 	}
 
 	static void Swipe(string dir)

@@ -307,4 +307,30 @@ tap GameUI/PressStageSelect", HostRun.SavedGame(102));
 		Assert.Contains("game=PAUSE", run.After(5));
 		Assert.Contains("app=STAGESELECT", run.After(7));
 	}
+
+	[Fact]
+	public void Components_PlanetsTilesRotatorsAndRemoversWorkInTheGameScene()
+	{
+		var run = HostRun.Play(Title + @"click Stage3
+tree PlanetRoot
+tree PlanetEffectGREEN(Clone)
+swipe up
+tree StarParticleOneShot(Clone)
+wait 1.5
+tree PlanetRoot
+tree PlanetEffectGREEN(Clone)
+tree StarParticleOneShot(Clone)", HostRun.SavedGame(420));
+		Assert.Contains("PlanetGREEN(Clone) pos=0.0,0.0,0.0 rot=0.0 [PlanetGreen]", run.After(3));
+		Assert.Contains("StarTileGREEN(Clone) pos=-120.0,200.0,0.0", run.After(4));
+		Assert.Contains("StarTileGREEN(Clone) pos=120.0,-200.0,0.0", run.After(4));
+		Assert.Contains("[AutoRemover]", run.After(6));
+		Assert.NotEqual(Line(run.After(3), "Cloud1"), Line(run.After(8), "Cloud1"));
+		Assert.NotEqual(Line(run.After(4), "Twinkle"), Line(run.After(9), "Twinkle"));
+		Assert.Contains("error: ArgumentException: no object StarParticleOneShot", run.After(10));
+	}
+
+	static string Line(string output, string name)
+	{
+		return Array.Find(output.Split('\n'), l => l.TrimStart().StartsWith("tree:") && l.Contains(" " + name + " "));
+	}
 }

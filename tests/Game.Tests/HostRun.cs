@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using Xunit;
 
 /// <summary>Runs the built host as a player would: typed commands in, what the player sees out.</summary>
@@ -45,20 +47,20 @@ public sealed class HostRun
 		return dir;
 	}
 
-	/// <summary>A save folder as a player leaves it: the stages up to lastStage (world*100+stage) cleared
-	/// with the given stars, every tutorial seen, plus custom save fields given as JSON members.</summary>
-	public static string SavedGame(int lastStage, int stars = 0, string fields = "", int playCount = 1)
+	/// <summary>A save folder: stages 1..lastStage cleared (one star each), the hints, every tutorial seen or none,
+	/// the custom data (or customText as it is) stored under customVersion and named by the system data (plus system fields).</summary>
+	public static string SaveWith(int lastStage, bool tutorialsSeen = true, int playCount = 1, bool starMode = false,
+		string customVersion = "SaveData_9999", string systemFields = "", string customText = null, int hints = 2)
 	{
-		var cleared = new List<string>();
-		for (int world = 1; world <= 4; world++)
-			for (int stage = 1; stage <= 20; stage++)
-				if (world * 100 + stage <= lastStage) cleared.Add("\"" + (world * 100 + stage) + "\":" + stars);
-		var tutorials = Enumerable.Range(0, 20).Select(i => "\"" + i + "\":true");
-		string custom = "{\"stageCleared\":{" + string.Join(",", cleared) + "},\"tutorials\":{" + string.Join(",", tutorials) + "}" + fields + "}";
-		string system = "{\"m_CustomSaveDataVersion\":\"SaveData_9999\",\"m_PlayCount\":" + playCount + "}";
+		var cleared = new JObject();
+		for (int n = 1; n <= lastStage; n++) cleared[((n - 1) / 20 * 100 + 100 + (n - 1) % 20 + 1).ToString()] = 1;
+		var seen = new JObject();
+		for (int key = 0; tutorialsSeen && key < 11; key++) seen[key.ToString()] = true;
+		var custom = new JObject { ["stageCleared"] = cleared, ["tutorials"] = seen, ["hintCount"] = hints, ["starModeFlag"] = starMode };
+		string system = "{\"m_CustomSaveDataVersion\":\"" + customVersion + "\",\"m_PlayCount\":" + playCount + systemFields + "}";
 		string dir = NewSaveDir();
-		File.WriteAllText(Path.Combine(dir, "prefs.json"), Newtonsoft.Json.JsonConvert.SerializeObject(
-			new Dictionary<string, string> { { "SystemSaveData_10", system }, { "SaveData_9999", custom } }));
+		var prefs = new Dictionary<string, string> { { "SystemSaveData_10", system }, { customVersion, customText ?? custom.ToString(Formatting.None) } };
+		File.WriteAllText(Path.Combine(dir, "prefs.json"), JsonConvert.SerializeObject(prefs));
 		return dir;
 	}
 

@@ -81,7 +81,7 @@ click Panel Stage Select Portrait/StageGroup/Button Close
 	public void Gimmicks_EachGimmickStageClearsWithItsStarsInStarMode(string stage, string swipes, string sound)
 	{
 		string world = stage == "Stage21" || stage == "Stage31" ? "click Button Next\n" : stage == "Stage61" ? "click Button Next\nclick Button Next\nclick Button Next\n" : "click Button Next\nclick Button Next\n";
-		var run = HostRun.Play(Title + world + "click " + stage + "\n" + swipes, HostRun.SavedGame(420));
+		var run = HostRun.Play(Title + world + "click " + stage + "\n" + swipes, HostRun.SaveWith(80));
 		run.Has("[Sound] SE " + sound);
 		string last = run.After(run.Output.Split("\n> ").Length - 1);
 		Assert.Contains("game=CLEAR", last);
@@ -91,7 +91,7 @@ click Panel Stage Select Portrait/StageGroup/Button Close
 	[Fact]
 	public void Fail_FallRestartsTheStageAndUsedUpInksAreGameOver()
 	{
-		var run = HostRun.Play(Title + "click Stage3\nswipe left\nswipe down\nswipe left\nswipe right\nswipe up", HostRun.SavedGame(102));
+		var run = HostRun.Play(Title + "click Stage3\nswipe left\nswipe down\nswipe left\nswipe right\nswipe up", HostRun.SaveWith(2));
 		Assert.Contains("player WAIT>MOVE>FALL>FALL_COMPLETE", run.After(3));
 		Assert.Contains("GAMEOVER>STAGE_INIT>PLAYER_WAIT", run.After(3));
 		Assert.Contains("pos=0,0 lose=1", run.After(3));
@@ -112,31 +112,20 @@ click Panel Dialog/Button Yes
 swipe left
 swipe up
 swipe right
-swipe down", HostRun.SavedGame(102));
+swipe down", HostRun.SaveWith(2));
 		Assert.Contains("dialog: ", run.After(3));
 		Assert.Contains("game=PLAYER_WAIT", run.After(4));
 		Assert.Contains("hint=off", run.After(4));
-		Assert.Contains("hints: 5", run.After(4));
+		Assert.Contains("hints: 2", run.After(4));
 		Assert.Contains("hint=UP", run.After(6));
-		Assert.Contains("hints: 4", run.After(6));
+		Assert.Contains("hints: 1", run.After(6));
 		Assert.Contains("moves=0", run.After(7));
 		Assert.Contains("game=CLEAR", run.After(10));
-		Assert.Contains("\\\"hintCount\\\":4", run.Prefs);
+		Assert.Contains("\\\"hintCount\\\":1", run.Prefs);
 
-		var none = HostRun.Play(Title + "click Stage3\ntap GameUI/PressHint", HostRun.SavedGame(102, 0, ",\"hintCount\":0"));
+		var none = HostRun.Play(Title + "click Stage3\ntap GameUI/PressHint", HostRun.SaveWith(2, hints: 0));
 		Assert.DoesNotContain("dialog:", none.After(3));
 		Assert.Contains("game=PLAYER_WAIT", none.After(3));
-	}
-
-	[Fact]
-	public void Tutorials_ShowOnTheFirstPlayOnly()
-	{
-		var run = HostRun.Play(Title + "click Stage1\nclick Panel Dialog/Button OK\nswipe right\nclick Panel Dialog/Button OK\nclick Panel Dialog/Button OK\nswipe up");
-		Assert.Contains("dialog: ", run.After(2));
-		Assert.Contains("game=TUTORIAL", run.After(2));
-		var again = HostRun.Play(Title + "click Stage1", run.SaveDir);
-		Assert.DoesNotContain("dialog:", again.After(2));
-		Assert.Contains("game=PLAYER_WAIT", again.After(2));
 	}
 
 	[Fact]
@@ -152,7 +141,7 @@ key escape
 click Panel Pause Menu Portrait/Button StageSelect
 click Stage3
 key escape
-click Panel Pause Menu Portrait/Button Title", HostRun.SavedGame(102));
+click Panel Pause Menu Portrait/Button Title", HostRun.SaveWith(2));
 		Assert.Contains("game=PAUSE", run.After(4));
 		Assert.Contains("paused", run.After(4));
 		Assert.Contains("passed: game PAUSE>PLAYER_WAIT", run.After(5));
@@ -167,16 +156,16 @@ click Panel Pause Menu Portrait/Button Title", HostRun.SavedGame(102));
 	[Fact]
 	public void Result_NextStageAndTheEndOfAWorldAsksForAReview()
 	{
-		var next = HostRun.Play(Title + "click Stage3\nswipe up\nswipe right\nswipe down\nclick Button Next Icon", HostRun.SavedGame(102));
+		var next = HostRun.Play(Title + "click Stage3\nswipe up\nswipe right\nswipe down\nclick Button Next Icon", HostRun.SaveWith(2));
 		Assert.Contains("game=CLEAR", next.After(5));
 		Assert.Contains("stage: 4 world=1", next.After(6));
 
-		var review = HostRun.Play(Title + "click Stage20\nswipe up\nswipe right\nswipe down\nclick Panel Dialog/Button Yes", HostRun.SavedGame(119));
+		var review = HostRun.Play(Title + "click Stage20\nswipe up\nswipe right\nswipe down\nclick Panel Dialog/Button Yes", HostRun.SaveWith(19));
 		Assert.Contains("dialog: You cleared World 1", review.After(5));
 		Assert.Contains("[OpenURL] market://details?id=com.example.chroma", review.After(6));
-		Assert.Contains("hints: 8", review.After(6));
+		Assert.Contains("hints: 5", review.After(6));
 
-		var last = HostRun.Play(Title + "click Button Next\nclick Button Next\nclick Button Next\nclick Stage80\nswipe right\nswipe left\nclick Panel Dialog/Button No\nclick Panel Dialog/Button OK\nclick Button Next Icon", HostRun.SavedGame(419));
+		var last = HostRun.Play(Title + "click Button Next\nclick Button Next\nclick Button Next\nclick Stage80\nswipe right\nswipe left\nclick Panel Dialog/Button No\nclick Panel Dialog/Button OK\nclick Button Next Icon", HostRun.SaveWith(79));
 		Assert.Contains("dialog: Star mode unlocked", last.After(8));
 		Assert.Contains("\\\"starModeFlag\\\":true", last.Prefs);
 		Assert.Contains("stage: 1 world=1", last.After(10));
@@ -213,31 +202,25 @@ click Button TopRanker", null, "CHROMA_SERVER_DATA", scores);
 	[Fact]
 	public void Sound_WorldMusicPlaysAndTheSettingSilencesIt()
 	{
-		var on = HostRun.Play(Title + "click Button Next\nclick Stage21", HostRun.SavedGame(120));
+		var on = HostRun.Play(Title + "click Button Next\nclick Stage21", HostRun.SaveWith(20));
 		Assert.Contains("[Sound] BGM SELECT", on.After(1));
 		Assert.Contains("[Sound] BGM WORLD2", on.After(3));
-		var off = HostRun.Play(Title + "click Panel Stage Select Portrait/StageGroup/Button Sound\nclick Stage1\nswipe up", HostRun.SavedGame(120));
+		var off = HostRun.Play(Title + "click Panel Stage Select Portrait/StageGroup/Button Sound\nclick Stage1\nswipe up", HostRun.SaveWith(20));
 		Assert.DoesNotContain("[Sound]", off.After(3) + off.After(4));
 	}
 
 	[Fact]
-	public void Saves_SurviveARestartAndAnotherVersionDropsTheCustomData()
+	public void Saves_SurviveARestart()
 	{
-		var run = HostRun.Play(Title + "click Stage3\nswipe up\nswipe right\nswipe down", HostRun.SavedGame(102, 0, ",\"hintCount\":2"));
+		var run = HostRun.Play(Title + "click Stage3\nswipe up\nswipe right\nswipe down", HostRun.SaveWith(2));
 		Assert.Contains("\\\"103\\\":0", run.Prefs);
 		var again = HostRun.Play(Title + "click Stage4", run.SaveDir);
 		Assert.Contains("stage: 4 world=1", again.After(2));
 		Assert.Contains("hints: 2", again.After(2));
-
-		File.WriteAllText(Path.Combine(run.SaveDir, "prefs.json"), run.Prefs.Replace("SaveData_9999", "SaveData_1000"));
-		var other = HostRun.Play(Title + "click Stage4", run.SaveDir);
-		Assert.Contains("is not enabled", other.After(2));
-		Assert.Contains("hints: 5", other.After(2));
-		Assert.Contains("\\\"m_PlayCount\\\":4", other.Prefs);
 	}
 
 	[Fact]
-	public void Rewards_ShareAwayLongEnoughAndTheBootIntervalGrantHints()
+	public void Rewards_ShareAndAwayLongEnoughGrantsHintsOnce()
 	{
 		var run = HostRun.Play(@"click Panel Title Portrait/Button SNS
 click Panel SNS/Button Twitter
@@ -249,10 +232,6 @@ foreground");
 		Assert.Contains("[Native] TrackPageView(\"/reward/sns\")", run.After(5));
 		Assert.Contains("hints: 8", run.After(5));
 		Assert.DoesNotContain("/reward/", run.After(7));
-
-		var boots = HostRun.Play(Title, HostRun.SavedGame(101, 0, "", 4));
-		Assert.Contains("dialog: ", boots.After(1));
-		Assert.Contains("app=MENU", boots.After(1));
 	}
 
 	[Fact]
@@ -273,7 +252,7 @@ click Panel SNS/Button Twitter");
 	[Fact]
 	public void Ads_PauseMenuAdsPageAndOpenTheAdNoNetworkNoRequest()
 	{
-		var run = HostRun.Play(Title + "click Stage3\nkey escape\nclick Panel Ads/AdSprite\nclick Panel Ads/Button Next\nclick Panel Ads/AdSprite", HostRun.SavedGame(102));
+		var run = HostRun.Play(Title + "click Stage3\nkey escape\nclick Panel Ads/AdSprite\nclick Panel Ads/Button Next\nclick Panel Ads/AdSprite", HostRun.SaveWith(2));
 		Assert.Contains("ads/create", run.After(0));
 		Assert.Contains("[OpenURL] ", run.After(4));
 		string first = run.After(4).Split("[OpenURL] ")[1].Split('\n')[0];
@@ -301,7 +280,7 @@ swipe up
 tap GameUI/PressRetry
 tap GameUI/PressPause
 click Panel Pause Menu Portrait/Button Close
-tap GameUI/PressStageSelect", HostRun.SavedGame(102));
+tap GameUI/PressStageSelect", HostRun.SaveWith(2));
 		Assert.Contains("pos=0,2", run.After(3));
 		Assert.Contains("pos=0,0", run.After(4));
 		Assert.Contains("game=PAUSE", run.After(5));
@@ -319,7 +298,7 @@ tree StarParticleOneShot(Clone)
 wait 1.5
 tree PlanetRoot
 tree PlanetEffectGREEN(Clone)
-tree StarParticleOneShot(Clone)", HostRun.SavedGame(420));
+tree StarParticleOneShot(Clone)", HostRun.SaveWith(80));
 		Assert.Contains("PlanetGREEN(Clone) pos=0.0,0.0,0.0 rot=0.0 [PlanetGreen]", run.After(3));
 		Assert.Contains("StarTileGREEN(Clone) pos=-120.0,200.0,0.0", run.After(4));
 		Assert.Contains("StarTileGREEN(Clone) pos=120.0,-200.0,0.0", run.After(4));

@@ -62,8 +62,6 @@ public static class Program
 
 		UnityHost.Output = Print;
 		UnityHost.PrefsFolder = HostSettings.SaveDir;
-		string resources = Path.Combine(AppContext.BaseDirectory, "Assets", "Resources");
-		if (!Directory.Exists(UnityHost.ResourcesFolder) && Directory.Exists(resources)) UnityHost.ResourcesFolder = resources;
 		UnityHost.Language = HostSettings.Language;
 		UnityHost.SetScreen(HostSettings.ScreenWidth, HostSettings.ScreenHeight);
 		UnityHost.SetLayerName(0, "Default");

@@ -2,7 +2,6 @@
 // the game's calls: planes keep their anchor/offset/scale/size and build a quad mesh (4 uvs) on a MeshFilter,
 // sprites record which atlas sprite they show, animations play named clips for their length.
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 
 public class exPlane : MonoBehaviour
@@ -121,40 +120,6 @@ public class exAtlas : ScriptableObject
 	}
 }
 
-public class exSpriteAnimation : MonoBehaviour
+public class exSpriteAnimation : ClipTimer
 {
-	[Serializable]
-	public class Clip
-	{
-		public string name;
-		public float length = 1f;
-		public bool loop;
-	}
-
-	public List<Clip> clips = new List<Clip>();
-	public float defaultLength = 1f;   // for a clip not in the list
-
-	[NonSerialized] public string playingClip;
-	[NonSerialized] float m_StartTime;
-
-	public bool isPlaying
-	{
-		get
-		{
-			if (playingClip == null) return false;
-			Clip c = clips.Find(x => x.name == playingClip);
-			return (c != null && c.loop) || Time.time - m_StartTime < (c != null ? c.length : defaultLength);
-		}
-	}
-
-	public void Play(string name)
-	{
-		playingClip = name;
-		m_StartTime = Time.time;
-	}
-
-	public void Stop()
-	{
-		playingClip = null;
-	}
 }

@@ -14,7 +14,7 @@ public class UIButton : MonoBehaviour
 
 public class UIButtonMessage : MonoBehaviour
 {
-	public enum Trigger { OnClick, OnMouseOver, OnMouseOut, OnPress, OnRelease, OnDoubleClick }
+	public enum Trigger { OnClick }
 
 	public GameObject target;
 	public string functionName;
@@ -23,21 +23,6 @@ public class UIButtonMessage : MonoBehaviour
 	void OnClick()
 	{
 		if (enabled && trigger == Trigger.OnClick) Send();
-	}
-
-	void OnDoubleClick()
-	{
-		if (enabled && trigger == Trigger.OnDoubleClick) Send();
-	}
-
-	void OnPress(bool isPressed)
-	{
-		if (enabled && ((isPressed && trigger == Trigger.OnPress) || (!isPressed && trigger == Trigger.OnRelease))) Send();
-	}
-
-	void OnHover(bool isOver)
-	{
-		if (enabled && ((isOver && trigger == Trigger.OnMouseOver) || (!isOver && trigger == Trigger.OnMouseOut))) Send();
 	}
 
 	// functionName(buttonObject) on every component of the target (this object when none is set)

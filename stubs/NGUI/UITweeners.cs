@@ -18,7 +18,6 @@ public abstract class UITweener : MonoBehaviour
 	[NonSerialized] float m_Direction = 1f;
 
 	// the tween's position, 0 at `from`, 1 at `to`
-	public float tweenFactor { get { return m_Factor; } }
 
 	float amountPerDelta { get { return duration > 0f ? 1f / duration : 1000f; } }
 

@@ -52,12 +52,6 @@ namespace UnityEngine
 			m_ActiveSelf = value;
 			Engine.ActiveChanged(this, before);
 		}
-		public void SetActiveRecursively(bool state)
-		{
-			bool before = activeInHierarchy;
-			SetAll(this, state);
-			Engine.ActiveChanged(this, before);
-		}
 		static void SetAll(GameObject go, bool state)
 		{
 			go.m_ActiveSelf = state;
@@ -169,18 +163,6 @@ namespace UnityEngine
 				if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
 			}
 			return null;
-		}
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-		public static GameObject FindGameObjectWithTag(string tag)
-		{
-			foreach (var go in Engine.SceneObjects()) if (go.m_Tag == tag && go.activeInHierarchy) return go;
-			return null;
-		}
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			var list = new List<GameObject>();
-			foreach (var go in Engine.SceneObjects()) if (go.m_Tag == tag && go.activeInHierarchy) list.Add(go);
-			return list.ToArray();
 		}
 	}
 }

@@ -13,7 +13,6 @@ namespace UnityEngine
 		public float length { get; set; }
 		public int frequency { get; set; } = 44100;
 		public int channels { get; set; } = 1;
-		public int samples { get { return (int)(length * frequency); } }
 	}
 
 	public static class AudioListener
@@ -28,10 +27,8 @@ namespace UnityEngine
 		public float volume { get; set; } = 1f;
 		public float pitch { get; set; } = 1f;
 		public bool loop { get; set; }
-		public bool mute { get; set; }
 		public bool playOnAwake { get; set; } = true;
 		public bool ignoreListenerPause { get; set; }
-		public int priority { get; set; } = 128;
 		public float time { get { return m_Time; } set { m_Time = value; } }
 		[NonSerialized] float m_Time;
 		[NonSerialized] bool m_Playing, m_Paused;
@@ -42,18 +39,17 @@ namespace UnityEngine
 		{
 			if (clip == null) return;
 			m_Playing = true; m_Paused = false; m_Time = 0f;
-			UnityHost.AudioStarted(this, clip, false);
+			UnityHost.AudioStarted(clip, false);
 		}
 		public void Play(ulong delay) { Play(); }
 		public void Stop() { m_Playing = false; m_Paused = false; m_Time = 0f; }
 		public void Pause() { if (m_Playing) m_Paused = true; }
-		public void UnPause() { m_Paused = false; }
 		public void PlayOneShot(AudioClip c) { PlayOneShot(c, 1f); }
 		public void PlayOneShot(AudioClip c, float volumeScale)
 		{
 			if (c == null) return;
 			m_OneShots.Add(c.length);
-			UnityHost.AudioStarted(this, c, true);
+			UnityHost.AudioStarted(c, true);
 		}
 		internal override void EngineEnable() { if (playOnAwake && clip != null && !m_Playing) Play(); }
 		internal override void EngineUpdate()
@@ -74,7 +70,6 @@ namespace UnityEngine
 	// ---------- animation ----------
 	public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, Default = 0, ClampForever = 8, Clamp = 1 }
 	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
-	public enum QueueMode { CompleteOthers = 0, PlayNow = 2 }
 
 	[Serializable]
 	public struct Keyframe
@@ -95,11 +90,6 @@ namespace UnityEngine
 			float tan = timeEnd != timeStart ? (valueEnd - valueStart) / (timeEnd - timeStart) : 0f;
 			return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, tan), new Keyframe(timeEnd, valueEnd, tan, 0f));
 		}
-		public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd)
-		{
-			return new AnimationCurve(new Keyframe(timeStart, valueStart), new Keyframe(timeEnd, valueEnd));
-		}
-		public void AddKey(float time, float value) { var l = new List<Keyframe>(keys) { new Keyframe(time, value) }; l.Sort((a, b) => a.time.CompareTo(b.time)); keys = l.ToArray(); }
 		// Hermite between the keys, clamped outside
 		public float Evaluate(float t)
 		{
@@ -134,7 +124,6 @@ namespace UnityEngine
 			}
 			set { m_Length = value; }
 		}
-		public float frameRate { get; set; } = 60f;
 		public WrapMode wrapMode { get; set; }
 		public bool legacy { get; set; } = true;
 		public void SetCurve(string relativePath, Type type, string propertyName, AnimationCurve curve)
@@ -142,7 +131,6 @@ namespace UnityEngine
 			m_Curves.RemoveAll(c => c.Key[0] == relativePath && c.Key[1] == type.FullName && c.Key[2] == propertyName);
 			if (curve != null) m_Curves.Add(new KeyValuePair<string[], AnimationCurve>(new[] { relativePath, type.FullName, propertyName }, curve));
 		}
-		public void ClearCurves() { m_Curves.Clear(); }
 
 		// sets each curve's float field/property (a "a.b" path into a struct too) on the component it names
 		internal void Apply(GameObject root, float time)
@@ -182,7 +170,6 @@ namespace UnityEngine
 		public string name;
 		public float speed = 1f;
 		[NonSerialized] public float time;
-		public float weight = 1f;
 		[NonSerialized] public bool enabled;
 		public int layer;
 		public float length { get { return clip == null ? 0f : clip.length; } }
@@ -204,7 +191,6 @@ namespace UnityEngine
 		public AnimationClip clip { get; set; }
 		public bool playAutomatically { get; set; } = true;
 		public WrapMode wrapMode { get; set; }
-		public bool animatePhysics { get; set; }
 		[SerializeField] List<AnimationState> m_States = new List<AnimationState>();
 
 		AnimationState State(string name)
@@ -219,11 +205,8 @@ namespace UnityEngine
 			if (s == null) { s = new AnimationState { name = newName }; m_States.Add(s); }
 			s.clip = c; s.m_Owner = this;
 		}
-		public void RemoveClip(string clipName) { m_States.RemoveAll(s => s.name == clipName); }
 		public AnimationClip GetClip(string name) { var s = State(name); return s == null ? null : s.clip; }
-		public int GetClipCount() { return m_States.Count; }
 		public bool isPlaying { get { return m_States.Exists(s => s.enabled); } }
-		public bool IsPlaying(string name) { var s = State(name); return s != null && s.enabled; }
 		public bool Play() { return clip != null && Play(NameOf(clip), PlayMode.StopSameLayer); }
 		public bool Play(PlayMode mode) { return Play(); }
 		public bool Play(string animation) { return Play(animation, PlayMode.StopSameLayer); }
@@ -239,7 +222,6 @@ namespace UnityEngine
 		public void CrossFade(string animation) { Play(animation); }
 		public void CrossFade(string animation, float fadeLength) { Play(animation); }
 		public void CrossFade(string animation, float fadeLength, PlayMode mode) { Play(animation, mode); }
-		public AnimationState PlayQueued(string animation) { Play(animation); return State(animation); }
 		public void Stop() { foreach (var s in m_States) { s.enabled = false; s.time = 0f; } }
 		public void Stop(string name) { var s = State(name); if (s != null) { s.enabled = false; s.time = 0f; } }
 		public void Rewind() { foreach (var s in m_States) s.time = 0f; }
@@ -288,11 +270,6 @@ namespace UnityEngine
 		public float startLifetime { get; set; } = 5f;
 		public float startDelay { get; set; }
 		public float playbackSpeed { get; set; } = 1f;
-		public Color startColor { get; set; } = Color.white;
-		public float startSize { get; set; } = 1f;
-		public float startSpeed { get; set; } = 5f;
-		public float emissionRate { get; set; } = 10f;
-		public bool enableEmission { get; set; } = true;
 		public float time { get { return m_Time; } set { m_Time = value; } }
 		[NonSerialized] float m_Time;
 		[NonSerialized] bool m_Playing, m_Paused, m_Emitting;
@@ -300,7 +277,6 @@ namespace UnityEngine
 
 		public bool isPlaying { get { return m_Playing && !m_Paused; } }
 		public bool isPaused { get { return m_Paused; } }
-		public bool isStopped { get { return !m_Playing; } }
 		public void Play() { Play(true); }
 		public void Play(bool withChildren)
 		{
@@ -340,11 +316,9 @@ namespace UnityEngine
 	{
 		bool m_Enabled = true;
 		public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
-		public bool emit { get; set; } = true;
 		public int particleCount { get; private set; }
 		public void Emit() { particleCount++; }
 		public void Emit(int count) { particleCount += count; }
-		public void ClearParticles() { particleCount = 0; }
 	}
 
 	// ---------- rendering ----------
@@ -354,10 +328,6 @@ namespace UnityEngine
 		Material m_Material;
 		[NonSerialized] bool m_Instanced;
 		public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
-		public bool isVisible { get { return m_Enabled && gameObject.activeInHierarchy; } }
-		public bool castShadows { get; set; }
-		public bool receiveShadows { get; set; }
-		public int sortingOrder { get; set; }
 		public Material sharedMaterial { get { return m_Material; } set { m_Material = value; m_Instanced = false; } }
 		// like Unity: the first use of .material gives this renderer its own copy
 		public Material material
@@ -373,8 +343,6 @@ namespace UnityEngine
 			}
 			set { m_Material = value; m_Instanced = true; }
 		}
-		public Material[] sharedMaterials { get { return m_Material == null ? new Material[0] : new[] { m_Material }; } set { sharedMaterial = value != null && value.Length > 0 ? value[0] : null; } }
-		public Material[] materials { get { var m = material; return m == null ? new Material[0] : new[] { m }; } set { material = value != null && value.Length > 0 ? value[0] : null; } }
 		public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
 	}
 	public class MeshRenderer : Renderer { }
@@ -393,19 +361,9 @@ namespace UnityEngine
 		public Vector2[] uv { get; set; } = new Vector2[0];
 		public Vector3[] normals { get; set; } = new Vector3[0];
 		public Color[] colors { get; set; } = new Color[0];
-		public Color32[] colors32 { get; set; } = new Color32[0];
 		public Bounds bounds { get; set; }
-		public int vertexCount { get { return vertices.Length; } }
 		public void MarkDynamic() { }
 		public void Clear() { vertices = new Vector3[0]; triangles = new int[0]; uv = new Vector2[0]; normals = new Vector3[0]; colors = new Color[0]; }
-		public void RecalculateBounds()
-		{
-			if (vertices.Length == 0) { bounds = new Bounds(); return; }
-			var b = new Bounds(vertices[0], Vector3.zero);
-			foreach (var v in vertices) b.Encapsulate(v);
-			bounds = b;
-		}
-		public void RecalculateNormals() { var n = new Vector3[vertices.Length]; for (int i = 0; i < n.Length; i++) n[i] = Vector3.back; normals = n; }
 	}
 
 	public class Shader : Object
@@ -450,31 +408,23 @@ namespace UnityEngine
 		public Texture GetTexture(string propertyName) { int i = m_Keys.IndexOf(propertyName); return i < 0 ? null : m_Textures[i]; }
 		public void SetFloat(string propertyName, float v) { m_Colors[Slot(propertyName)] = new Color(v, v, v, v); }
 		public float GetFloat(string propertyName) { int i = m_Keys.IndexOf(propertyName); return i < 0 ? 0f : m_Colors[i].r; }
-		public bool HasProperty(string propertyName) { return m_Keys.Contains(propertyName); }
 	}
 
-	public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
-	public enum FilterMode { Point = 0, Bilinear = 1, Trilinear = 2 }
 	public enum TextureWrapMode { Repeat = 0, Clamp = 1 }
 
 	public class Texture : Object
 	{
 		public virtual int width { get; set; }
 		public virtual int height { get; set; }
-		public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
 		public TextureWrapMode wrapMode { get; set; }
 	}
 
 	public class Texture2D : Texture
 	{
-		public TextureFormat format { get; private set; }
-		public Texture2D(int width, int height) : this(width, height, TextureFormat.ARGB32, true) { }
-		public Texture2D(int width, int height, TextureFormat format, bool mipmap) { this.width = width; this.height = height; this.format = format; }
+		public Texture2D(int width, int height) { this.width = width; this.height = height; }
 		Texture2D() { }
 		public void Apply() { }
 		public void Apply(bool updateMipmaps) { }
-		public void SetPixel(int x, int y, Color c) { }
-		public Color GetPixel(int x, int y) { return Color.clear; }
 		// reads the size from a PNG's IHDR or a JPEG's SOF marker, as the decoded image would have
 		public bool LoadImage(byte[] data)
 		{
@@ -515,19 +465,12 @@ namespace UnityEngine
 	}
 
 	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-	public enum TextAlignment { Left, Center, Right }
-
-	public class Font : Object { }
 
 	public class TextMesh : Component
 	{
 		public string text { get; set; } = "";
 		public Color color { get; set; } = Color.white;
-		public int fontSize { get; set; }
-		public float characterSize { get; set; } = 1f;
 		public TextAnchor anchor { get; set; }
-		public TextAlignment alignment { get; set; }
-		public Font font { get; set; }
 	}
 
 	// ---------- immediate-mode GUI and gizmos: nothing is drawn, no button is ever pressed ----------
@@ -540,16 +483,12 @@ namespace UnityEngine
 		public static bool Button(Rect position, Texture image) { return false; }
 		public static void Label(Rect position, string text) { }
 		public static void Box(Rect position, string text) { }
-		public static void DrawTexture(Rect position, Texture image) { }
 	}
 
 	public static class Gizmos
 	{
 		public static Color color { get; set; } = Color.white;
 		public static void DrawWireCube(Vector3 center, Vector3 size) { }
-		public static void DrawCube(Vector3 center, Vector3 size) { }
 		public static void DrawLine(Vector3 from, Vector3 to) { }
-		public static void DrawWireSphere(Vector3 center, float radius) { }
-		public static void DrawSphere(Vector3 center, float radius) { }
 	}
 }

@@ -16,8 +16,6 @@ namespace UnityEngine
 		public static implicit operator int(LayerMask m) { return m.m_Mask; }
 		public static implicit operator LayerMask(int i) { return new LayerMask { m_Mask = i }; }
 		public static int NameToLayer(string name) { foreach (var p in s_Names) if (p.Value == name) return p.Key; return -1; }
-		public static string LayerToName(int layer) { string n; return s_Names.TryGetValue(layer, out n) ? n : ""; }
-		public static int GetMask(params string[] names) { int m = 0; foreach (var n in names) { int l = NameToLayer(n); if (l >= 0) m |= 1 << l; } return m; }
 	}
 
 	public struct Bounds
@@ -31,7 +29,6 @@ namespace UnityEngine
 		public void Encapsulate(Vector3 p) { SetMinMax(Vector3.Min(min, p), Vector3.Max(max, p)); }
 		public void Encapsulate(Bounds b) { Encapsulate(b.min); Encapsulate(b.max); }
 		public void SetMinMax(Vector3 a, Vector3 b) { extents = (b - a) * 0.5f; center = a + extents; }
-		public bool Intersects(Bounds b) { return min.x <= b.max.x && max.x >= b.min.x && min.y <= b.max.y && max.y >= b.min.y && min.z <= b.max.z && max.z >= b.min.z; }
 	}
 
 	public struct RaycastHit
@@ -42,23 +39,13 @@ namespace UnityEngine
 		public float distance { get; set; }
 		public Collider collider { get { return m_Collider; } }
 		public Transform transform { get { return m_Collider == null ? null : m_Collider.transform; } }
-		public Rigidbody rigidbody { get { return m_Collider == null ? null : m_Collider.GetComponent<Rigidbody>(); } }
-	}
-
-	public class Rigidbody : Component
-	{
-		public bool isKinematic { get; set; }
-		public bool useGravity { get; set; } = true;
-		public Vector3 velocity { get; set; }
 	}
 
 	public class Collider : Component
 	{
 		bool m_Enabled = true;
 		public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
-		public bool isTrigger { get; set; }
 		public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
-		public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
 		public bool Raycast(Ray ray, out RaycastHit hitInfo, float distance)
 		{
 			hitInfo = new RaycastHit();
@@ -122,8 +109,6 @@ namespace UnityEngine
 	public static class Physics
 	{
 		public const int DefaultRaycastLayers = ~(1 << 2);
-		public const int AllLayers = -1;
-		public const int IgnoreRaycastLayer = 1 << 2;
 
 		static List<RaycastHit> Cast(Ray ray, float distance, int layerMask)
 		{
@@ -171,7 +156,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
+	public enum CameraClearFlags { Skybox = 1, Color = 2, Depth = 3 }
 
 	public class Camera : Behaviour
 	{
@@ -179,9 +164,7 @@ namespace UnityEngine
 		public float orthographicSize { get; set; } = 5f;
 		public float fieldOfView { get; set; } = 60f;
 		public float nearClipPlane { get; set; } = 0.3f;
-		public float farClipPlane { get; set; } = 1000f;
 		public float depth { get; set; }
-		public int cullingMask { get; set; } = -1;
 		public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
 		public Color backgroundColor { get; set; } = new Color(0.19f, 0.3f, 0.47f, 0f);
 		public Rect rect { get; set; } = new Rect(0, 0, 1, 1);
@@ -189,8 +172,6 @@ namespace UnityEngine
 		{
 			get { Rect r = rect; return new Rect(r.x * Screen.width, r.y * Screen.height, r.width * Screen.width, r.height * Screen.height); }
 		}
-		public float pixelWidth { get { return pixelRect.width; } }
-		public float pixelHeight { get { return pixelRect.height; } }
 		public float aspect { get { Rect p = pixelRect; return p.height > 0 ? p.width / p.height : 1f; } }
 
 		public static Camera main
@@ -203,7 +184,6 @@ namespace UnityEngine
 			}
 		}
 		public static Camera current { get { return main; } }
-		public static Camera[] allCameras { get { return Engine.FindObjects(typeof(Camera)).ConvertAll(c => (Camera)c).FindAll(c => c.enabled).ToArray(); } }
 
 		// view-space half extents at distance 1 (perspective) or absolute (orthographic)
 		Vector2 HalfExtents() { float h = orthographic ? orthographicSize : Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad); return new Vector2(h * aspect, h); }
@@ -220,15 +200,6 @@ namespace UnityEngine
 			return new Ray(t.position + dir * nearClipPlane, dir);
 		}
 		public Ray ScreenPointToRay(Vector3 p) { return ViewportPointToRay(ScreenToViewportPoint(p)); }
-		public Vector3 ViewportToWorldPoint(Vector3 v)
-		{
-			Transform t = transform;
-			Vector2 h = HalfExtents();
-			float nx = v.x * 2f - 1f, ny = v.y * 2f - 1f;
-			if (orthographic) return t.position + t.right * (nx * h.x) + t.up * (ny * h.y) + t.forward * v.z;
-			return t.position + (t.forward + t.right * (nx * h.x) + t.up * (ny * h.y)) * v.z;
-		}
-		public Vector3 ScreenToWorldPoint(Vector3 p) { return ViewportToWorldPoint(ScreenToViewportPoint(p)); }
 		public Vector3 WorldToViewportPoint(Vector3 w)
 		{
 			Transform t = transform;

@@ -51,7 +51,6 @@ namespace UnityEngine
 		}
 		static float Div(float a, float b) { return b == 0f ? 0f : a / b; }
 		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 
 		public Transform parent { get { return m_Parent; } set { SetParent(value, true); } }
 		public void SetParent(Transform p) { SetParent(p, true); }
@@ -76,11 +75,6 @@ namespace UnityEngine
 		public Transform root { get { Transform t = this; while (t.m_Parent != null) t = t.m_Parent; return t; } }
 		public int childCount { get { return m_Children.Count; } }
 		public Transform GetChild(int index) { return m_Children[index]; }
-		public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.m_Parent) if (t == p) return true; return false; }
-		public void DetachChildren() { foreach (var c in m_Children.ToArray()) c.parent = null; }
-		public int GetSiblingIndex() { return m_Parent == null ? 0 : m_Parent.m_Children.IndexOf(this); }
-		public void SetAsLastSibling() { if (m_Parent != null) { m_Parent.m_Children.Remove(this); m_Parent.m_Children.Add(this); } }
-		public void SetAsFirstSibling() { if (m_Parent != null) { m_Parent.m_Children.Remove(this); m_Parent.m_Children.Insert(0, this); } }
 
 		// "A/B/C": each part a direct child, inactive children included.
 		public Transform Find(string name)

@@ -26,14 +26,11 @@ namespace UnityEngine
 		}
 		public static string DataPath = AppContext.BaseDirectory;
 		public static SystemLanguage Language = SystemLanguage.English;
-		// TraceAudio prints "[Audio] Play <clip name>" / "[Audio] PlayOneShot <clip name>" when an AudioSource starts a clip;
-		// SoundStarted (source, clip, oneShot) is called for every start either way.
+		// TraceAudio prints "[Audio] Play <clip name>" / "[Audio] PlayOneShot <clip name>" when an AudioSource starts a clip.
 		public static bool TraceAudio;
-		public static Action<AudioSource, AudioClip, bool> SoundStarted;
-		internal static void AudioStarted(AudioSource src, AudioClip clip, bool oneShot)
+		internal static void AudioStarted(AudioClip clip, bool oneShot)
 		{
 			if (TraceAudio) Print("[Audio] " + (oneShot ? "PlayOneShot " : "Play ") + clip.name);
-			if (SoundStarted != null) SoundStarted(src, clip, oneShot);
 		}
 
 		internal static void Print(string s) { if (Output != null) Output(s); }

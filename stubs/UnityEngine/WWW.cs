@@ -14,7 +14,6 @@ namespace UnityEngine
 		readonly Task m_Task;
 		byte[] m_Bytes = new byte[0];
 		string m_Error;
-		Dictionary<string, string> m_Headers = new Dictionary<string, string>();
 		Texture2D m_Texture;
 
 		public string url { get; private set; }
@@ -46,10 +45,6 @@ namespace UnityEngine
 				using (var resp = await s_Client.SendAsync(req).ConfigureAwait(false))
 				{
 					m_Bytes = await resp.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
-					var hs = new Dictionary<string, string>();
-					foreach (var h in resp.Headers) hs[h.Key.ToUpperInvariant()] = string.Join(",", h.Value);
-					foreach (var h in resp.Content.Headers) hs[h.Key.ToUpperInvariant()] = string.Join(",", h.Value);
-					m_Headers = hs;
 					if ((int)resp.StatusCode >= 400) m_Error = (int)resp.StatusCode + " " + resp.ReasonPhrase;
 				}
 			}
@@ -65,12 +60,8 @@ namespace UnityEngine
 
 		public bool isDone { get { return m_Task.IsCompleted; } }
 		public float progress { get { return isDone ? 1f : 0f; } }
-		public float uploadProgress { get { return isDone ? 1f : 0f; } }
 		public string error { get { WaitDone(); return m_Error; } }
-		public byte[] bytes { get { WaitDone(); return m_Bytes; } }
-		public int bytesDownloaded { get { return isDone ? m_Bytes.Length : 0; } }
 		public string text { get { WaitDone(); return Encoding.UTF8.GetString(m_Bytes); } }
-		public Dictionary<string, string> responseHeaders { get { WaitDone(); return m_Headers; } }
 		// the image's own size; Unity's 8x8 "?" texture when the data is not an image
 		public Texture2D texture
 		{
@@ -86,10 +77,7 @@ namespace UnityEngine
 				return m_Texture;
 			}
 		}
-		public void LoadImageIntoTexture(Texture2D tex) { WaitDone(); tex.LoadImage(m_Bytes); }
 		public void Dispose() { }
-		public static string EscapeURL(string s) { return Uri.EscapeDataString(s ?? ""); }
-		public static string UnEscapeURL(string s) { return Uri.UnescapeDataString(s ?? ""); }
 	}
 
 	public sealed class WWWForm

@@ -8,7 +8,7 @@ using System.Reflection;
 using System.Text;
 using UnityEngine;
 
-/// <summary>Settings from the environment (names in DESIGN.md / README).</summary>
+/// <summary>Settings from the environment (names in the README).</summary>
 public static class HostSettings
 {
 	public static string ApiUrl;
@@ -180,6 +180,8 @@ public static class Program
 		{
 			if (c != null && c.GetType().Assembly == typeof(GameController).Assembly) names.Add(c.GetType().Name);
 		}
+		ClipTimer anim = t.GetComponent<ClipTimer>();
+		if (anim != null && anim.isPlaying) names.Add("playing " + anim.playingClip);
 		Vector3 p = t.localPosition;
 		Console.WriteLine(string.Format(System.Globalization.CultureInfo.InvariantCulture, "tree: {0}{1}{2} pos={3:0.0},{4:0.0},{5:0.0} rot={6:0.0}{7}",
 			new string(' ', depth * 2), t.name, t.gameObject.activeSelf ? "" : " (inactive)", p.x, p.y, p.z, t.localEulerAngles.z,

@@ -10,9 +10,10 @@ public class JobTests
 	[Fact]
 	public void Boot_CountsTheBootAndOpensTheTitle()
 	{
-		var first = HostRun.Play("show");
+		var first = HostRun.Play("tree Panel Title Portrait/Player");
 		first.Has("[Sound] BGM TITLE");
 		Assert.Contains("state: app=MENU", first.After(0));
+		Assert.Contains("tree: Player pos=0.0,100.0,0.0 rot=0.0 [PlayerUI, playing title]", first.After(1));
 		Assert.Contains("\\\"m_PlayCount\\\":1", first.Prefs);
 		var second = HostRun.Play("show", first.SaveDir);
 		Assert.Contains("\\\"m_PlayCount\\\":2", second.Prefs);
@@ -50,6 +51,7 @@ click Panel Title Portrait/Button Achievement
 click Stage2
 click Button Next
 click Button Prev
+click Button Next
 click Panel Stage Select Portrait/StageGroup/Button Sound
 click Panel Stage Select Portrait/StageGroup/Button Close
 " + Title + "click Stage1");
@@ -57,8 +59,9 @@ click Panel Stage Select Portrait/StageGroup/Button Close
 		Assert.Contains("World 2", run.After(3));
 		Assert.Contains("World 1", run.After(4));
 		Assert.Contains("\\\"m_BGMEnabled\\\":false", run.Prefs);
-		Assert.Contains("app=MENU", run.After(6));
-		Assert.Contains("stage: 1 world=1", run.After(8));
+		Assert.Contains("app=MENU", run.After(7));
+		Assert.Contains("Label Title: World 1", run.After(8));
+		Assert.Contains("stage: 1 world=1", run.After(9));
 	}
 
 	[Fact]
@@ -99,6 +102,7 @@ click Panel Stage Select Portrait/StageGroup/Button Close
 		Assert.Contains("button=pulse", run.After(5));
 		Assert.Contains("GAMEOVER>STAGE_INIT", run.After(7));
 		Assert.Contains("moves=0 hint=off color=GREEN pos=0,0 lose=4", run.After(7));
+		Assert.Contains("button=pulse", run.After(7));
 	}
 
 	[Fact]

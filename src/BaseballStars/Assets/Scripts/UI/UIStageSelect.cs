@@ -415,7 +415,7 @@ public class UIStageSelect : UIController
     /// </summary>
     public void Reset()
     {
-        m_WorldIndex = 0;
+        m_WorldIndex = -1;
         m_StageIndex = 0;
     }
 
@@ -730,7 +730,7 @@ public class UIStageSelect : UIController
 				App.State.Change(ApplicationManager.STATE.MENU);
 				App.UI.FadeIn(null, 1.0f);
 				ButtonLock = false;
-				m_WorldIndex = 0;
+				m_WorldIndex = -1;
 			}, 1.0f);
 		});
     }

@@ -59,6 +59,7 @@ public static class Program
 		}
 		Property.ApiUrl = HostSettings.ApiUrl;
 		Native.NetworkOn = HostSettings.Network;
+		Native.AppPackage = Property.BundleIdentifier;
 
 		UnityHost.Output = Print;
 		UnityHost.PrefsFolder = HostSettings.SaveDir;

@@ -1,7 +1,8 @@
 // Stand-in for the game's native Android/iOS plug-in (analytics, ads, Google+ sign-in, local notifications,
 // installed-package checks, message boxes). Not rebuilt: each call prints "[Native] Name(args)" through
-// UnityHost.Output; answers come from the settings below. Callbacks reach the scene as the plug-in's
-// UnitySendMessage would: the receiving object by name (or by its component) and SendMessage.
+// UnityHost.Output; answers come from the settings below (network, installed packages, Google+ sign-in).
+// Callbacks reach the scene as the plug-in's UnitySendMessage would: the receiving object by name (or by its
+// component) and SendMessage.
 using System;
 using System.Security.Cryptography;
 using System.Text;
@@ -12,6 +13,18 @@ public static class Native
 	/// <summary>What IsConnectedNetwork answers; from env CHROMA_NETWORK (on|off, default on); the host/tests may set it.</summary>
 	public static bool NetworkOn { get; set; } =
 		!string.Equals(Environment.GetEnvironmentVariable("CHROMA_NETWORK"), "off", StringComparison.OrdinalIgnoreCase);
+
+	/// <summary>The packages installed on the device; from env CHROMA_INSTALLED (comma-separated, default none).</summary>
+	static readonly string[] s_Installed =
+		(Environment.GetEnvironmentVariable("CHROMA_INSTALLED") ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
+
+	/// <summary>The game's own package, as the device knows it; the host sets it. Its maker's apps share its prefix.</summary>
+	public static string AppPackage { get; set; } = "";
+
+	/// <summary>Whether a Google+ sign-in succeeds; from env CHROMA_GOOGLE_PLUS (ok|fail, default fail).</summary>
+	static readonly bool s_GooglePlusSignInOk =
+		string.Equals(Environment.GetEnvironmentVariable("CHROMA_GOOGLE_PLUS"), "ok", StringComparison.OrdinalIgnoreCase);
+	static bool s_GooglePlusConnected;
 
 	static void Print(string name, params object[] args)
 	{
@@ -46,8 +59,15 @@ public static class Native
 	}
 
 	public static bool IsConnectedNetwork() { Print("IsConnectedNetwork"); return NetworkOn; }
-	public static bool checkInstallPackage(string package) { Print("checkInstallPackage", package); return false; }
-	public static int getInstalledBrarovikApplicationCount() { Print("getInstalledBrarovikApplicationCount"); return 0; }
+	public static bool checkInstallPackage(string package) { Print("checkInstallPackage", package); return Array.IndexOf(s_Installed, package) >= 0; }
+
+	// The installed apps of the game's maker: the packages under the game's own prefix, the game left out.
+	public static int getInstalledBrarovikApplicationCount()
+	{
+		Print("getInstalledBrarovikApplicationCount");
+		string prefix = AppPackage.Substring(0, AppPackage.LastIndexOf('.') + 1);
+		return Array.FindAll(s_Installed, p => p.StartsWith(prefix) && p != AppPackage).Length;
+	}
 
 	// Read by SoundManager every frame: not printed. 0 = no other app holds the sound.
 	public static int getSoundResume() { return 0; }
@@ -82,16 +102,18 @@ public static class Native
 		Print("postFacebook", linkUrl, linkName, description, pictureUrl);
 	}
 
-	// Google+: available on the device, never signed in; a sign-in fails and tells the SNS screen.
+	// Google+: available on the device; a sign-in succeeds or fails as the setting says and tells the SNS screen.
 	public static bool isEnableGooglePlus() { Print("isEnableGooglePlus"); return true; }
-	public static bool isConnectedGooglePlus() { Print("isConnectedGooglePlus"); return false; }
+	// Read every frame while the Google+ screen is open: not printed.
+	public static bool isConnectedGooglePlus() { return s_GooglePlusConnected; }
 	public static void signInGooglePlus()
 	{
 		Print("signInGooglePlus");
-		SendToScene("Panel SNS", "UISNS", "OnFailedSigninGooglePlus", null);
+		s_GooglePlusConnected = s_GooglePlusSignInOk;
+		SendToScene("Panel SNS", "UISNS", s_GooglePlusConnected ? "OnSuccessSigninGooglePlus" : "OnFailedSigninGooglePlus", null);
 	}
-	public static void signOutGooglePlus() { Print("signOutGooglePlus"); }
-	public static void disconnectedGooglePlus() { Print("disconnectedGooglePlus"); }
+	public static void signOutGooglePlus() { Print("signOutGooglePlus"); s_GooglePlusConnected = false; }
+	public static void disconnectedGooglePlus() { Print("disconnectedGooglePlus"); s_GooglePlusConnected = false; }
 	public static void postGooglePlus(string message) { Print("postGooglePlus", message); }
 
 	// The user key: SHA-256 of user name + machine name, handed to RankingController.getUniqueId.

@@ -24,6 +24,13 @@ namespace UnityEngine
 		public WWW(string url, byte[] postData, Dictionary<string, string> headers)
 		{
 			this.url = url;
+			// a device without a network: the request fails at once and nothing leaves it
+			if (!Native.NetworkOn)
+			{
+				m_Error = "Cannot connect to destination host";
+				m_Task = Task.CompletedTask;
+				return;
+			}
 			System.Threading.Interlocked.Increment(ref UnityHost.s_PendingRequests);
 			m_Task = Run(url, postData, headers);
 		}

@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using Xunit;
 
 /// <summary>One short test a job of the game (shared/JOBS.md), each played through the host as a player would.</summary>
@@ -236,6 +238,15 @@ foreground");
 		Assert.Contains("[Native] TrackPageView(\"/reward/sns\")", run.After(5));
 		Assert.Contains("hints: 8", run.After(5));
 		Assert.DoesNotContain("/reward/", run.After(7));
+
+		// one more of the maker's apps than the save knows: the install reward on opening stage select, once
+		string known = HostRun.SaveWith(0, systemFields: ",\"m_InstalledAppCount\":1");
+		const string makersApps = "com.example.captainrugby,com.example.zennora,com.example.chroma";
+		var install = HostRun.Play(Title, known, "CHROMA_INSTALLED", makersApps);
+		Assert.Contains("[Native] TrackPageView(\"/reward/install\")", install.After(1));
+		Assert.Contains("hints: 5", install.After(1));
+		var again = HostRun.Play(Title, known, "CHROMA_INSTALLED", makersApps);
+		Assert.DoesNotContain("/reward/", again.Output);
 	}
 
 	[Fact]
@@ -251,6 +262,16 @@ click Panel SNS/Button Twitter");
 		Assert.Contains("[Native] signInGooglePlus()", run.After(4));
 		Assert.Contains("[OpenURL] https://twitter.com/intent/tweet?text=Paint%20the%20whole%20board", run.After(5));
 		Assert.Contains("%23Chroma", run.After(5));
+
+		var installed = HostRun.Play(@"click Panel Title Portrait/Button SNS
+click Panel SNS/Button Line
+click Panel SNS/Button WhatsApp
+click Panel SNS/Button GooglePlus
+click Panel GooglePlus/Button Share", null, "CHROMA_INSTALLED", "jp.naver.line.android,com.whatsapp", "CHROMA_GOOGLE_PLUS", "ok");
+		Assert.Contains("[Native] OpenURL(\"line://msg/text/Paint%20the%20whole%20board", installed.After(2));
+		Assert.Contains("[Native] OpenWhatsAppURL(\"Paint the whole board", installed.After(3));
+		Assert.Contains("screens: Panel SNS, Panel Title Portrait, Panel GooglePlus", installed.After(4));
+		Assert.Contains("[Native] postGooglePlus(\"Paint the whole board", installed.After(5));
 	}
 
 	[Fact]
@@ -262,8 +283,16 @@ click Panel SNS/Button Twitter");
 		string first = run.After(4).Split("[OpenURL] ")[1].Split('\n')[0];
 		string second = run.After(6).Split("[OpenURL] ")[1].Split('\n')[0];
 		Assert.NotEqual(first, second);
-		var offline = HostRun.Play("show", null, "CHROMA_NETWORK", "off");
+		// no network: the title makes no web view and the pause menu's ads send nothing to the server
+		var server = new TcpListener(IPAddress.Loopback, 0);
+		server.Start();
+		var offline = HostRun.Play(Title + "click Stage3\nkey escape\nclick Panel Ads/AdSprite", HostRun.SaveWith(2),
+			"CHROMA_NETWORK", "off", "CHROMA_API_URL", "http://127.0.0.1:" + ((IPEndPoint)server.LocalEndpoint).Port + "/");
+		bool requested = server.Pending();
+		server.Stop();
 		Assert.DoesNotContain("ads/create", offline.Output);
+		Assert.Contains("Panel Ads/AdSprite is not visible", offline.After(4));
+		Assert.False(requested);
 	}
 
 	[Fact]

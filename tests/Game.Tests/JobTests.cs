@@ -252,26 +252,32 @@ foreground");
 	[Fact]
 	public void Sharing_BuildsMessagesOpensShareUrlsAndSurvivesAFailedSignIn()
 	{
-		var run = HostRun.Play(@"click Panel Title Portrait/Button SNS
+		var run = HostRun.Play(@"click Panel Title Portrait/Line
+click Panel Title Portrait/Button SNS
 click Panel SNS/Button Line
 click Panel SNS/Button Facebook
 click Panel SNS/Button GooglePlus
 click Panel SNS/Button Twitter");
-		Assert.Contains("is not visible", run.After(2));
-		Assert.Contains("[Native] postFacebook(\"https://play.google.com/store/apps/details?id=com.example.chroma\", \"Chroma\", \"Paint the whole board", run.After(3));
-		Assert.Contains("[Native] signInGooglePlus()", run.After(4));
-		Assert.Contains("[OpenURL] https://twitter.com/intent/tweet?text=Paint%20the%20whole%20board", run.After(5));
-		Assert.Contains("%23Chroma", run.After(5));
+		Assert.Contains("Panel Title Portrait/Line is not visible", run.After(1));
+		Assert.Contains("is not visible", run.After(3));
+		Assert.Contains("[Native] postFacebook(\"https://play.google.com/store/apps/details?id=com.example.chroma\", \"Chroma\", \"Paint the whole board", run.After(4));
+		Assert.Contains("[Native] signInGooglePlus()", run.After(5));
+		Assert.Contains("[OpenURL] https://twitter.com/intent/tweet?text=Paint%20the%20whole%20board", run.After(6));
+		Assert.Contains("%23Chroma", run.After(6));
 
-		var installed = HostRun.Play(@"click Panel Title Portrait/Button SNS
+		// the title's shortcuts, then the SNS menu's own buttons
+		var installed = HostRun.Play(@"click Panel Title Portrait/Line
+click Panel Title Portrait/Whatsapp
 click Panel SNS/Button Line
 click Panel SNS/Button WhatsApp
 click Panel SNS/Button GooglePlus
 click Panel GooglePlus/Button Share", null, "CHROMA_INSTALLED", "jp.naver.line.android,com.whatsapp", "CHROMA_GOOGLE_PLUS", "ok");
-		Assert.Contains("[Native] OpenURL(\"line://msg/text/Paint%20the%20whole%20board", installed.After(2));
-		Assert.Contains("[Native] OpenWhatsAppURL(\"Paint the whole board", installed.After(3));
-		Assert.Contains("screens: Panel SNS, Panel Title Portrait, Panel GooglePlus", installed.After(4));
-		Assert.Contains("[Native] postGooglePlus(\"Paint the whole board", installed.After(5));
+		Assert.Contains("[Native] OpenURL(\"line://msg/text/Paint%20the%20whole%20board", installed.After(1));
+		Assert.Contains("[Native] OpenWhatsAppURL(\"Paint the whole board", installed.After(2));
+		Assert.Contains("[Native] OpenURL(\"line://msg/text/Paint%20the%20whole%20board", installed.After(3));
+		Assert.Contains("[Native] OpenWhatsAppURL(\"Paint the whole board", installed.After(4));
+		Assert.Contains("screens: Panel SNS, Panel Title Portrait, Panel GooglePlus", installed.After(5));
+		Assert.Contains("[Native] postGooglePlus(\"Paint the whole board", installed.After(6));
 	}
 
 	[Fact]

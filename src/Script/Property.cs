@@ -9,8 +9,8 @@ public static class Property
 {
 	public static string BundleIdentifier = "com.example.chroma";
 		
-	public static string DEVELOPMENT_API_URL = "http://stg.game-api.example/";
-	public static string PRODUCTION_API_URL = "http://game-api.example/";
+	public static string DEVELOPMENT_API_URL = "https://stg.game-api.example/";
+	public static string PRODUCTION_API_URL = "https://game-api.example/";
 		 
 	public static string SAVE_VERSION = "10011";
 		

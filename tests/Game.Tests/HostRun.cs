@@ -3,6 +3,10 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading.Tasks;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -95,5 +99,47 @@ public sealed class HostRun
 	public void Lacks(string text)
 	{
 		Assert.False(Output.Contains(text), "unexpected \"" + text + "\" in:\n" + Output);
+	}
+}
+
+/// <summary>A game API of the test's own on 127.0.0.1 (the host is pointed at it with CHROMA_API_URL): each request's
+/// path and form body go to answer, which gives the reply's body; null answers 500 with an HTML error page.</summary>
+public sealed class FakeApi : IDisposable
+{
+	readonly HttpListener m_Listener = new HttpListener();
+	public readonly string Url;
+
+	public FakeApi(Func<string, string, string> answer)
+	{
+		var probe = new TcpListener(IPAddress.Loopback, 0);
+		probe.Start();
+		Url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
+		probe.Stop();
+		m_Listener.Prefixes.Add(Url);
+		m_Listener.Start();
+		Task.Run(() =>
+		{
+			while (true)
+			{
+				HttpListenerContext ctx;
+				try { ctx = m_Listener.GetContext(); }
+				catch (Exception) { return; }
+				string body = new StreamReader(ctx.Request.InputStream).ReadToEnd();
+				string reply = answer(ctx.Request.Url.AbsolutePath.Trim('/'), body);
+				if (reply == null)
+				{
+					ctx.Response.StatusCode = 500;
+					reply = "<html><body>Internal Server Error</body></html>";
+				}
+				byte[] bytes = Encoding.UTF8.GetBytes(reply);
+				ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);
+				ctx.Response.Close();
+			}
+		});
+	}
+
+	public void Dispose()
+	{
+		m_Listener.Close();
 	}
 }

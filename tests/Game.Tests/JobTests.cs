@@ -19,6 +19,9 @@ public class JobTests
 		Assert.Contains("\\\"m_PlayCount\\\":1", first.Prefs);
 		var second = HostRun.Play("show", first.SaveDir);
 		Assert.Contains("\\\"m_PlayCount\\\":2", second.Prefs);
+		// the interstitial check answered by an error page, not JSON: the boot still reaches the title
+		using (var api = new FakeApi((path, form) => "<html><body>Service Unavailable</body></html>"))
+			Assert.Contains("state: app=MENU", HostRun.Play("show", null, "CHROMA_API_URL", api.Url).After(0));
 	}
 
 	[Fact]
@@ -198,6 +201,21 @@ click Button TopRanker", null, "CHROMA_SERVER_DATA", scores);
 		Assert.Contains("Item_00/Label Name: old7", run.After(7));
 		Assert.Contains("Item_01/Label Name: zed9", run.After(7));
 		Assert.Contains("\\\"m_UserName\\\":\\\"abc1\\\"", run.Prefs);
+
+		// a weekly list without the player's own rank, then a weekly request that fails: the lists still show
+		const string total = "{\"status\":true,\"rankingData\":{\"rankingData\":{\"1\":{\"userName\":\"zed9\",\"score\":500,\"data\":\"1\"}},\"userRanking\":1}}";
+		const string unranked = "{\"status\":true,\"rankingData\":{\"rankingData\":{\"1\":{\"userName\":\"old7\",\"score\":900,\"data\":\"1\"}}}}";
+		foreach (string weekly in new[] { unranked, null })
+		{
+			using (var api = new FakeApi((path, form) => path == "ads/intchk" ? "{\"status\":\"DISABLE\"}" : form.Contains("ranking_term=2") ? weekly : total))
+			{
+				var shown = HostRun.Play("click Panel Title Portrait/Button Ranking\nclick Button TopRanker",
+					HostRun.SaveWith(0, systemFields: ",\"m_UserName\":\"abc1\""), "CHROMA_API_URL", api.Url);
+				Assert.Contains("[Native] loadingStop()", shown.After(1));
+				Assert.Equal(weekly != null, shown.After(1).Contains("Item_00/Label Name: old7"));
+				Assert.Matches("Item_00/Label Name: .*zed9", shown.After(2));
+			}
+		}
 	}
 
 	static string Score(string name, int score, DateTime time)

@@ -65,6 +65,11 @@ public class RankingController : MonoBehaviour {
 
 		//サーバーにハイスコアを送信
 		var form = new WWWForm();
+
+		if(userKey == null) {
+			userKey = string.Empty;
+		}
+
 		form.AddField( "user_key",		userKey				);
 		form.AddField( "os", 			os					);
 		form.AddField( "app_id", 		appId				);
@@ -86,7 +91,7 @@ public class RankingController : MonoBehaviour {
 
 		//送信結果を取得
 		m_SendResponse = new JSONObject(www.text);
-		if(www.error == null && m_SendResponse != null) {
+		if(www.error == null && m_SendResponse != null && m_SendResponse.GetField( "status" ) != null) {
 
 			if(m_SendResponse.GetField( "status" ).b) {
 				var un = SaveData.SystemSaveData.UserName;
@@ -152,7 +157,7 @@ public class RankingController : MonoBehaviour {
 
 		//取得したランキングデータを保存
 		m_JSONRankingData = new JSONObject(www.text);
-		if(www.error == null && m_JSONRankingData != null) {
+		if(www.error == null && m_JSONRankingData != null && m_JSONRankingData.GetField("status") != null) {
 
 			var rankingDataField = m_JSONRankingData.GetField("rankingData");
 			var b = m_JSONRankingData.GetField("status").b
@@ -227,13 +232,13 @@ public class RankingController : MonoBehaviour {
 
 				m_JSONRankingData = new JSONObject(www.text);		
 				rankingDataField = m_JSONRankingData.GetField("rankingData");
-				b = m_JSONRankingData.GetField("status").b
+				b = www.error == null && m_JSONRankingData.GetField("status") != null && m_JSONRankingData.GetField("status").b
 						&& rankingDataField.keys.Contains("rankingData");
 
 				if(b) {
 					in_rankingData = rankingDataField.GetField("rankingData");
 					
-					int weekly_my_rank = System.Convert.ToInt32(rankingDataField.GetField("userRanking").n);
+					int weekly_my_rank = rankingDataField.keys.Contains( "userRanking" ) ? System.Convert.ToInt32(rankingDataField.GetField("userRanking").n) : 0;
 					if(0 < weekly_my_rank && weekly_my_rank <= 10 ){
 						SaveData.TRACK_RECORD track_record_temp = (SaveData.TRACK_RECORD)weekly_my_rank;
 						if(track_record_temp < SaveData.SystemSaveData.TrackRecord 

@@ -168,6 +168,8 @@ public class RewardManager : Singleton<RewardManager> {
 		} else {
 			int intervalSeconds = (int)(SNSFeedRewardIntervalDay * 60f * 60f * 24f);
 			if((DateTime.Now - SaveData.SystemSaveData.SNSRewardDate).TotalSeconds < intervalSeconds) {
+				SaveData.SystemSaveData.SNSPostDate = DateTime.MinValue;
+				SaveData.Save();
 				return;
 			}
 		}

@@ -54,7 +54,7 @@ public class UIPauseAds : MonoBehaviour {
 			m_requested = true;
 
 			var jsonData = (IDictionary)Json.Deserialize (www.text);
-			if (jsonData["ads"] != null){
+			if (jsonData != null && jsonData["ads"] != null){
 				m_Panel.enabled = true;
 				
 				int index = 0;
@@ -79,6 +79,8 @@ public class UIPauseAds : MonoBehaviour {
 		if (www.error != null) {
 			m_Panel.enabled = false;		
 		}
+
+		www.Dispose ();
 	}
 	
 	IEnumerator requestImage (int index){
@@ -89,6 +91,7 @@ public class UIPauseAds : MonoBehaviour {
 		var tex = www.texture;
 		if (tex != null) {
 			if (tex.width == 8 && tex.height == 8){
+				www.Dispose ();
 				yield break;
 			}
 			
@@ -103,6 +106,9 @@ public class UIPauseAds : MonoBehaviour {
 	}
 
 	public void OnAddButtonIndex(int index){
+		if (AdList.Count == 0){
+			return;
+		}
 		m_Index += index;
 		if (m_Index < 0){
 			m_Index = AdList.Count - 1;

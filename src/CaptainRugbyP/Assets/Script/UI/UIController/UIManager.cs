@@ -745,7 +745,7 @@ public class UIManager : MonoBehaviour {
 		yield return www;
 		m_SendResponse = new JSONObject( www.text );
 		if( www.error == null &&
-			m_SendResponse != null)
+			m_SendResponse != null && m_SendResponse.GetField( "status" ) != null)
         {
 			InterstitialStateName = m_SendResponse.GetField( "status" ).str;
 			if( InterstitialStateName == "ALWAYS")

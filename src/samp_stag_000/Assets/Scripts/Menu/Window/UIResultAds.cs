@@ -44,7 +44,7 @@ public class UIResultAds : MonoBehaviour
 			m_requested = true;
 
 			IDictionary jsonData = (IDictionary)MiniJSON.Json.Deserialize(www.text);
-			if(jsonData["ads"] != null) {
+			if(jsonData != null && jsonData["ads"] != null) {
 				int index = 0;
 				IList ads = (IList)jsonData["ads"];
 				foreach (IDictionary ad in ads) {
@@ -61,6 +61,7 @@ public class UIResultAds : MonoBehaviour
 		if(www.error != null) {
 			gameObject.SetActive(false);
 		}
+		www.Dispose();
 		yield break;
 	}
 
@@ -73,6 +74,7 @@ public class UIResultAds : MonoBehaviour
 		if(tex != null) {
 			if(tex.width == 8 && tex.height == 8) {
 				// 何もしない
+				www.Dispose();
 				yield break;
 			}
 

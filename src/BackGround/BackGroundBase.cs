@@ -159,7 +159,7 @@ public class BackGroundBase : MonoBehaviour
 		this.PaintAnimTimeMax = timeMax;
 
 		GetColor(m_ChangeColor,ref color,ref spriteName,false);
-		if(PaintAnimObj != null) {
+		if(PaintSpriteObj != null) {
 		    PaintSpriteObj.color = color;
 		}
 

@@ -43,7 +43,7 @@ public class BackGroundManager : Singleton<BackGroundManager>
 		}
 
 		Destroy(obj.gameObject);
-		return false;
+		return true;
 	}
 
 	public void CreateStage(StageDataList stageData)

@@ -111,10 +111,10 @@ public static class Common
 		posVec = pos - seg1;
 		cross = Vector3.Cross(segVec, posVec);
 
-		if (cross.magnitude >= 0.0f) {
+		if (cross.z >= 0.0f) {
 			return 1;
 		}
-		if (cross.magnitude <= 0.0f) {
+		if (cross.z <= 0.0f) {
 			return 0;
 		}
 		return 1;
@@ -711,7 +711,7 @@ public static class Common
 		
 		animClip = anim.GetClip(name);
 		if (animClip != null) {
-			animClip.wrapMode = WrapMode.Loop;
+			animClip.wrapMode = mode;
 			return true;
 		}
 		return false;

@@ -72,12 +72,18 @@ click Panel Stage Select Portrait/StageGroup/Button Close
 	[Fact]
 	public void PlayAndClear_FirstStageByItsSwipesSavesTheClear()
 	{
-		var run = HostRun.Play(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "first-stage.txt")), null, "CHROMA_ADS_STATUS", "DAY");
+		var run = HostRun.Play(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "first-stage.txt")) + "\ntree Player(Clone)", null, "CHROMA_ADS_STATUS", "DAY");
 		string clear = run.AfterLast("swipe up");
 		Assert.Contains("game=CLEAR", clear);
 		Assert.Contains("Panel Result Clear Portrait", clear);
 		Assert.Matches(@"board:\n(  BBBBB  \S+\n){5}", clear);
 		Assert.Contains("\\\"stageCleared\\\":{\\\"101\\\":0}", run.Prefs);
+		Assert.Contains("playing clear_", run.AfterLast("tree"));
+		// star mode: a clear with fewer than three stars plays no clear animation
+		var star = HostRun.Play(Title + "click Stage1\nswipe up\nswipe right\nwait 2\ntree Player(Clone)", HostRun.SaveWith(2, starMode: true));
+		Assert.Contains("game=CLEAR", star.After(4));
+		Assert.Contains("stars: 0", star.After(4));
+		Assert.DoesNotContain("playing clear_", star.After(6));
 	}
 
 	[Theory]

@@ -26,8 +26,8 @@ public class GameObjectPool : Singleton<GameObjectPool>
             poolData = new PoolData<T>(prefab);
             pools.Add(prefab.GetInstanceID(), poolData);
             obj = ((PoolData<T>)poolData).GetObject();
-            obj.transform.parent = null;
         }
+        obj.transform.parent = null;
 
         instanceLink.Add(obj.GetInstanceID(), poolData);
         obj.gameObject.SetActive(true);

@@ -78,7 +78,7 @@ public class ItemStar : ItemBase
       Vector3 scale = m_LocalScale;
       scale.x = c;
       if (m_StarSprite != null) {
-        m_BackSprite.scale = scale;
+        if (m_BackSprite != null) m_BackSprite.scale = scale;
         m_StarSprite.scale = scale;
       }
     })));

@@ -80,7 +80,7 @@ public class EX2D_GUIController : MonoBehaviour {
 				phase = TouchPhase.Began;
 				mPrevInputPosition = Input.mousePosition;
 			}
-			if (mPrevInputPosition != Input.mousePosition)
+			if (Input.GetMouseButton(0) && mPrevInputPosition != Input.mousePosition)
 			{
 				phase = TouchPhase.Moved;
 			}
@@ -146,7 +146,8 @@ public class EX2D_GUIController : MonoBehaviour {
 			
 			if( mPressedButton && mPressedButton.ButtonScaleEnable )
 			{
-				mPressedButton.gameObject.transform.localScale = new Vector3(1,1,1);
+				Vector3 scale = mPressedButton.gameObject.transform.localScale;
+				mPressedButton.gameObject.transform.localScale = new Vector3(scale.x/mPressedScale.x, scale.y/mPressedScale.y, scale.z/mPressedScale.z);
 			}
 			mPressedButton = null;
 		}

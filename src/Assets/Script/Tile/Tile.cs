@@ -113,11 +113,11 @@ public class Tile : MonoBehaviour {
 					}
 					else
 					{
-						uv[m] = uv0[2];
+						uv[m] = uv0[3];
 						++m;
 						if ( j + 1 < x )
 						{
-							uv[m] = uv0[3];
+							uv[m] = uv0[2];
 							++m;
 						}
 					}

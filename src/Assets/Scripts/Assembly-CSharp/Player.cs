@@ -713,7 +713,7 @@ public class Player : MonoBehaviour
 	{
 		Direction = dir;
 
-		ApplyAnimation( "vaccum" );
+		ApplyAnimation( "clear_start" );
 	}
 
 	// フレームで使用いなアニメーション

@@ -8,7 +8,7 @@ public class PlayerState_Clear : State<Player>
 	{
 		if ( CustomSaveData.save_field.starModeFlag )
 		{
-			if ( GameController.GetInstance().CurrentObject.StarCount >= 3 ) { m_Flag = true; }
+			m_Flag = ( GameController.GetInstance().CurrentObject.StarCount >= 3 );
 		}
 		else
 		{

@@ -244,7 +244,7 @@ public class ItemManager : Singleton<ItemManager>
 
 			ItemVacuum vacuum = IsHitVacuum(nowVacuum, ref dis, x, y, true);
 			if (vacuum != null) {
-				getItem = item;
+				getItem = vacuum;
 				posX = x;
 				posY = y;
 				return 1;

@@ -58,7 +58,10 @@ public class ItemVacuum : ItemBase
 				if (m_Sprite != null)
 				{
 					m_Sprite.scale = m_SpriteScale * m_LocalScale;
-					m_ShadowObject.scale = m_ShadowScale * m_LocalScale;
+					if (m_ShadowObject != null)
+					{
+						m_ShadowObject.scale = m_ShadowScale * m_LocalScale;
+					}
 				}
 		    }
 		)));

@@ -322,7 +322,7 @@ public class UIManager : MonoBehaviour {
 		{
 			return false;
 		}
-		return (filled_sprite.alpha == 255.0f);
+		return (filled_sprite.alpha == 1.0f);
 	}
 	public bool	CheckFade()
 	{
@@ -514,7 +514,7 @@ public class UIManager : MonoBehaviour {
 		GameObject answer_object;
 		if( App.GameControl.LandscapeMode)
 		{
-			answer_object = NGUITools.AddChild( anchor_center.gameObject, m_GameOverUI_Prefab_Portrait);
+			answer_object = NGUITools.AddChild( anchor_center.gameObject, m_GameOverUI_Prefab_Landscape);
 		}
 		else
 		{
@@ -546,7 +546,7 @@ public class UIManager : MonoBehaviour {
 		GameObject answer_object;
 		if( App.GameControl.LandscapeMode)
 		{
-			answer_object = NGUITools.AddChild( anchor_center.gameObject, m_GameOverUI_Prefab_Portrait);
+			answer_object = NGUITools.AddChild( anchor_center.gameObject, m_GameOverUI_Prefab_Landscape);
 		}
 		else
 		{

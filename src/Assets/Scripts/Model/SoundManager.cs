@@ -293,8 +293,7 @@ public class SoundManager : MonoBehaviour
 		}
 
 		// なかったら、再生開始
-		PlayBGM( key, fadeTime, kind);
-		return true;
+		return PlayBGM( key, fadeTime, kind) != ERROR_HANDLE;
 	}
 	/// <summary>
 	/// BGMのストップ.
@@ -445,7 +444,7 @@ public class SoundManager : MonoBehaviour
 		}
 
 		// サウンド再生
-		if ( work2.Play( SoundManager.SOUND_KIND.MAX_BGM_NUM, key, setting.Clip, fadeTime, setting.Volume, loop) == false)
+		if ( work2.Play( SoundManager.SOUND_KIND.MAX_BGM_NUM, key, setting.Clip, fadeTime, volume < 0.0f ? setting.Volume : volume, loop) == false)
 		{
 			return 0;
 		}
@@ -509,6 +508,7 @@ public class SoundManager : MonoBehaviour
 	public bool SetPitch( string str, float pitch)
 	{
 		SoundObject obj = null;
+		bool res = false;
 
 		for ( int i = 0; i < m_Object.Length; i++)
 		{
@@ -520,9 +520,10 @@ public class SoundManager : MonoBehaviour
 			if ( obj.IsSoundName( str) == true)
 			{
 				obj.SetPitch( pitch);
+				res = true;
 			}
 		}
-		return false;
+		return res;
 	}
 	/// <summary>
 	/// SE一時停止.
@@ -560,16 +561,16 @@ public class SoundManager : MonoBehaviour
 	{
 		if ( flg == false)
 		{
-			foreach ( string name in m_LastBGMName)
+			for ( int i = 0; i < m_LastBGMName.Length; i++)
 			{
-				FadeBGM( name, 0.0f, SOUND_KIND.BGM_00);
+				FadeBGM( m_LastBGMName[ i], 0.0f, (SOUND_KIND)i);
 			}
 		}
 		else
 		{
-			foreach ( string name in m_LastBGMName)
+			for ( int i = 0; i < m_LastBGMName.Length; i++)
 			{
-				StopBGM( name, 0.0f, SOUND_KIND.BGM_00);
+				StopBGM( m_LastBGMName[ i], 0.0f, (SOUND_KIND)i);
 			}
 		}
 	}
@@ -682,7 +683,7 @@ public class SoundManager : MonoBehaviour
 		setting.Clip = clip;
 		setting.Volume = volume;
 		setting.UniqueNumber = key.GetHashCode();
-		buff.Add( key, setting);
+		buff[ key] = setting;
 
 		res = true;
 
@@ -706,7 +707,7 @@ public class SoundManager : MonoBehaviour
 		// 再生中なら止める
 		StopBGM( str, 0.0f, SoundManager.SOUND_KIND.BGM_00);
 
-		return Release( "BGM/" + str, ref m_BGMs);
+		return Release( str, ref m_BGMs);
 	}
 	/// <summary>
 	/// SE解放.
@@ -717,7 +718,7 @@ public class SoundManager : MonoBehaviour
 		// 再生中なら止める
 		StopSE( str);
 		
-		return Release( "SE/" + str, ref m_SEs);
+		return Release( str, ref m_SEs);
 	}
 	/// <summary>
 	/// 解放処理.

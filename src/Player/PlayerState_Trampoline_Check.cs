@@ -13,7 +13,7 @@ public class PlayerState_Trampoline_Check : State< Player >
 	void Update()
 	{
 		// ジャンプ台で向きを変えたかどうか.
-		bool miceforpaper_flag = true;
+		bool trampoline_flag = true;
 
 		int x = Owner.GetPositionX();
 		int y = Owner.GetPositionY();
@@ -23,7 +23,7 @@ public class PlayerState_Trampoline_Check : State< Player >
 		if( Owner.HitItem == null || Owner.HitItem.GetItemKind() != ItemBase.ITEM_KIND.JUMP )
 		{
 			// チェックフラグ OFF.
-			miceforpaper_flag = false;
+			trampoline_flag = false;
 		}
 
 		// 床を取得.
@@ -32,7 +32,7 @@ public class PlayerState_Trampoline_Check : State< Player >
 
 		// ジャンプ台が無ければ
 		// ジャンプ台があるけど向きが変えれない時.
-		if( miceforpaper_flag == false )
+		if( trampoline_flag == false )
 		{
 			// プレイヤーが移動した先が場外の場合.
 			if( x < 0 ||
@@ -88,7 +88,7 @@ public class PlayerState_Trampoline_Check : State< Player >
 		if( ground != null && ground.GetBlockKind() != Owner.GetPlayerKind() )
 		{
 			// ジャンプ台チェック成功していたら.
-			if( miceforpaper_flag == true )
+			if( trampoline_flag == true )
 			{
 				// ジャンプ台を抜けます.
 				Owner.ChangeState( Player.STATE.TRAMPOLINE_OUT );
@@ -124,7 +124,7 @@ public class PlayerState_Trampoline_Check : State< Player >
 
 
 		// ジャンプ台に触れていなければ待機へ.
-		if( miceforpaper_flag == false )
+		if( trampoline_flag == false )
 		{
 			Owner.ChangeState( Player.STATE.WAIT );
 

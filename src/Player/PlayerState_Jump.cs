@@ -8,7 +8,7 @@ public class PlayerState_Jump : State< Player >
 	public override void OnEnter()
 	{
 		// 地点を取得.
-		Geta( 1 );
+		SetTargetPosition( 1 );
 
 		// 音を鳴らす.
 		App.Sound.PlaySE("JUMP");
@@ -65,7 +65,7 @@ public class PlayerState_Jump : State< Player >
 		}
 	}
 
-	private void Geta( int distance  )
+	private void SetTargetPosition( int distance  )
 	{
 		int x = Owner.GetPositionX();
 		int y = Owner.GetPositionY();

@@ -445,9 +445,9 @@ public class Player : MonoBehaviour
 		}
 	}
 
-	public bool IsState( STATE stete )
+	public bool IsState( STATE state )
 	{
-		if ( m_State.CurrentStateNo == stete ) return true;
+		if ( m_State.CurrentStateNo == state ) return true;
 		else return false;
 	}
 

@@ -367,13 +367,13 @@ public class Player : MonoBehaviour
 	/// </summary>
 	bool GetFallPosition( ref int x, ref int y, ref int dis, int moveX, int moveY, int width, int height, ref bool wallFlag )
 	{
-		int baseX = x;
-		int baseY = y;
 		int itemX = x;
 		int itemY = y;
+		int blockX = x;
+		int blockY = y;
 
-		int itemApprec = 0;
-		int blockApprec = 0;
+		int itemDistance = 0;
+		int blockDistance = 0;
 		int itemRet = 0;
 		int blockRet = 0;
 
@@ -382,46 +382,46 @@ public class Player : MonoBehaviour
 		dis = -1;
 
 		// ブロックの当り判定チェック
-		blockRet = Singleton<BackGroundManager>.GetInstance().GetStopPosition( GetPlayerKind(), ref itemX, ref itemY, ref blockApprec, moveX, moveY, width, height, ref wallFlag );
+		blockRet = Singleton<BackGroundManager>.GetInstance().GetStopPosition( GetPlayerKind(), ref blockX, ref blockY, ref blockDistance, moveX, moveY, width, height, ref wallFlag );
 		if ( blockRet == 1 )
 		{
 			if( dis == -1 )
 			{
-				x = itemX;
-				y = itemY;
-				dis = blockApprec;
+				x = blockX;
+				y = blockY;
+				dis = blockDistance;
 			}
 			else
 			{
-				if( dis > blockApprec )
+				if( dis > blockDistance )
 				{
-					x = itemX;
-					y = itemY;
-					dis = blockApprec;
+					x = blockX;
+					y = blockY;
+					dis = blockDistance;
 				}
 			}
 		}
 
 		// アイテムの当り判定チェック
-		itemRet = Singleton<ItemManager>.GetInstance().GetStopPosition( NowVacuumObj, ref baseX, ref baseY, ref itemApprec, moveX, moveY, width, height, ref item );
+		itemRet = Singleton<ItemManager>.GetInstance().GetStopPosition( NowVacuumObj, ref itemX, ref itemY, ref itemDistance, moveX, moveY, width, height, ref item );
 		if ( itemRet == 1 )
 		{
 			if( dis == -1 )
 			{
 				HitItem = item;
-				x = baseX;
-				y = baseY;
-				dis = itemApprec;
+				x = itemX;
+				y = itemY;
+				dis = itemDistance;
 				wallFlag = false;
 			}
 			else
 			{
-				if( dis >= itemApprec )
+				if( dis >= itemDistance )
 				{
 					HitItem = item;
-					x = baseX;
-					y = baseY;
-					dis = itemApprec;
+					x = itemX;
+					y = itemY;
+					dis = itemDistance;
 					wallFlag = false;
 				}
 			}
@@ -435,7 +435,7 @@ public class Player : MonoBehaviour
 			if ( moveY > 0 ) y = height;
 			if ( moveY < 0 ) y = -1;
 
-			dis = blockApprec;
+			dis = blockDistance;
 
 			return false;
 		}

@@ -12,7 +12,7 @@ public class PlayerState_Tunnel_Out : State< Player >
 	{
 		// トンネル.
 		ItemTunnel	tunnel   = null;
-		ItemTunnel	tunnel_i = null;
+		ItemTunnel	tunnel_out = null;
 		ItemBase	item     = Owner.HitItem;
 
 		int x = Owner.GetPositionX();
@@ -29,7 +29,7 @@ public class PlayerState_Tunnel_Out : State< Player >
 		if( tunnel != null )
 		{
 			// インプットトンネルが新アウトトンネル.
-			tunnel_i = tunnel.Output;
+			tunnel_out = tunnel.Output;
 		}
 
 
@@ -38,10 +38,10 @@ public class PlayerState_Tunnel_Out : State< Player >
 
 
 		// 新しいトンネルだったら.
-		if( tunnel_i != null )
+		if( tunnel_out != null )
 		{
-			x = tunnel_i.GetPositionX();
-			y = tunnel_i.GetPositionY();
+			x = tunnel_out.GetPositionX();
+			y = tunnel_out.GetPositionY();
 		}
 
 

@@ -57,7 +57,7 @@ public class Player : MonoBehaviour
 		// 影の生成
 		if ( m_ShadowSprite == null )
 		{
-			var go = Instantiate(ShadowPrefab) as GameObject;
+			var go = Instantiate(ShadowPrefab);
 			if ( go != null )
 			{
 				m_ShadowSprite = go.GetComponent<exSprite>();

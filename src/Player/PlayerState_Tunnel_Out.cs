@@ -51,7 +51,7 @@ public class PlayerState_Tunnel_Out : State< Player >
 												GameController.GetInstance().stageData.stageSettingData.Width,
 												GameController.GetInstance().stageData.stageSettingData.Height );
 
-		Owner.SetSpritePosition( (Vector2)target );
+		Owner.SetSpritePosition( target );
 		Owner.SetPositionX( x );
 		Owner.SetPositionY( y );
 

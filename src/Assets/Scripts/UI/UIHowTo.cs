@@ -181,10 +181,10 @@ public class UIHowTo : UIController
 	//Closeボタンのコールバック先を設定する（親GameObjectから使うよ）
 	public void SetCloseButtonCallbackTarget( GameObject target )
 	{
-		for( int iGum = 0; iGum < m_HowToPanels.GetLength( 0 ); ++iGum )
+		for( int i = 0; i < m_HowToPanels.GetLength( 0 ); ++i )
 		{
-			if( m_HowToPanels[iGum].m_Panel == null ) continue;
-			Transform closeButton = m_HowToPanels[iGum].m_Panel.transform.FindChild( "Button Close" );
+			if( m_HowToPanels[i].m_Panel == null ) continue;
+			Transform closeButton = m_HowToPanels[i].m_Panel.transform.FindChild( "Button Close" );
 			if( closeButton == null ) continue;
 			UIButtonMessage buttonMessage = closeButton.gameObject.GetComponent<UIButtonMessage>();
 			if( buttonMessage == null ) continue;

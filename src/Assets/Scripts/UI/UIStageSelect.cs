@@ -708,9 +708,9 @@ public class UIStageSelect : UIController
                 "time", 0.3f,
                 "onupdate", (System.Action<float>)(
                     (v) => {
-                        Vector3 transform = m_DraggablePanel.transform.localPosition;
-                        transform.x = v;
-                        m_DraggablePanel.transform.localPosition = transform; 
+                        Vector3 draggablePosition = m_DraggablePanel.transform.localPosition;
+                        draggablePosition.x = v;
+                        m_DraggablePanel.transform.localPosition = draggablePosition; 
                     }),
                 "oncomplete", (System.Action<float>)((v) => { m_IsAutoDrag = false; })
                 )

@@ -62,9 +62,9 @@ public class UIManager : MonoBehaviour {
 		if( App.GameControl.LandscapeMode) display_mode = "landscape";
 		StartCoroutine( getInterstitial( Property.ApiUrl + "ads/intchk?lang="+ ApplicationManager.CurrentLangQuery +"&app=" + Property.BundleIdentifier + "&window="+display_mode+"&market="+GameControllerBase.MarketName()));
 
-		string diplay_mode = " Portrait";
-		if( App.GameControl.LandscapeMode ) diplay_mode = " Landscape";
-		if( gameObject.name.Contains( diplay_mode ) == false)
+		string name_suffix = " Portrait";
+		if( App.GameControl.LandscapeMode ) name_suffix = " Landscape";
+		if( gameObject.name.Contains( name_suffix ) == false)
 		{
 			NGUITools.SetActive( gameObject,false );
 			yield break;
@@ -94,21 +94,21 @@ public class UIManager : MonoBehaviour {
 		// タイトル画面の設定.
 		m_CommonMessageData = LoadMessageData("Message/Common");
 		m_GameMessageData = LoadMessageData("Message/Game");
-		m_MenuUI			= GetUIController<UIMenu>("Anchor Center/Panel Title"+diplay_mode);
+		m_MenuUI			= GetUIController<UIMenu>("Anchor Center/Panel Title"+name_suffix);
 		// ゲーム中画面の設定
-		m_GameUI			= GetUIController<UIController>("Anchor Center/Panel Game"+diplay_mode);
+		m_GameUI			= GetUIController<UIController>("Anchor Center/Panel Game"+name_suffix);
 		// ランキング画面の設定
-		m_RankingUI			= GetUIController<UIRanking>("Anchor Center/Panel Ranking"+diplay_mode);
+		m_RankingUI			= GetUIController<UIRanking>("Anchor Center/Panel Ranking"+name_suffix);
 		// あそびかた画面の設定
 		m_HowToUI			= GetUIController<UIHowTo>("Anchor Center/Panel HowTo");
 		// ポーズ画面の設定
-		m_PauseMenu 		= GetUIController<UIPauseMenu>("Anchor Center/Panel Pause Menu"+diplay_mode);
+		m_PauseMenu 		= GetUIController<UIPauseMenu>("Anchor Center/Panel Pause Menu"+name_suffix);
 		// ゲームオーバー画面の設定
 		m_GameOver 			= GetUIController<UIGameOver>("Anchor Center/Panel GameOver");
 		// ランキング登録画面の設定
-		m_RegisterRanking	= GetUIController<UIRegisterRanking>("Anchor Center/Panel Register Ranking"+diplay_mode);
+		m_RegisterRanking	= GetUIController<UIRegisterRanking>("Anchor Center/Panel Register Ranking"+name_suffix);
 		// 占い画面の設定
-		m_FortuneTelling   = GetUIController<UIFortuneTelling>("Anchor Center/Panel FortuneTelling"+diplay_mode);
+		m_FortuneTelling   = GetUIController<UIFortuneTelling>("Anchor Center/Panel FortuneTelling"+name_suffix);
 		// おすすめアプリ画面の設定
 		m_RecommendApp		= GetUIController<UIRecommendApp>("Anchor Center/Panel RecommendApp");
 		// Googleプラス画面の設定.
@@ -118,7 +118,7 @@ public class UIManager : MonoBehaviour {
 		// プライバシーポリシー画面の設定.
 		m_PrivacyPolicy		= GetUIController<UIPrivacyPolicy>("Anchor Center/Panel PrivacyPolicy");
 
-		m_StageSelectUI		= GetUIController<UIStageSelect>("Anchor Center/Panel Stage Select"+diplay_mode);
+		m_StageSelectUI		= GetUIController<UIStageSelect>("Anchor Center/Panel Stage Select"+name_suffix);
 		// チュートリアル画面の設定
         m_TutorialUI = GetUIController<UITutorial>("Anchor Center/Panel Tutorial");
 		// ダイアログの設定

@@ -53,12 +53,12 @@ public class UIHowTo : UIController
 				
 				if( App.GameControl.LandscapeMode )
 				{
-					newObject = (GameObject)Instantiate( m_HowToPanel_Prefab_Landscape );
+					newObject = Instantiate( m_HowToPanel_Prefab_Landscape );
 	
 				}
 				else
 				{
-					newObject = (GameObject)Instantiate( m_HowToPanel_Prefab );
+					newObject = Instantiate( m_HowToPanel_Prefab );
 	
 				}
 				
@@ -79,7 +79,7 @@ public class UIHowTo : UIController
 				//「前のページ」ボタン
 				if( num != 0 )
 				{
-					GameObject buttonObject = (GameObject)Instantiate( m_PrevButton_Prefab );
+					GameObject buttonObject = Instantiate( m_PrevButton_Prefab );
 					if( buttonObject != null )
 					{
 						buttonObject.transform.parent = prevLocator;
@@ -96,7 +96,7 @@ public class UIHowTo : UIController
 
 				if( num != App.GameControl.HowToPanelNum - 1 )
 				{
-					GameObject buttonObject = (GameObject)Instantiate( m_NextButton_Prefab );
+					GameObject buttonObject = Instantiate( m_NextButton_Prefab );
 					if( buttonObject != null )
 					{
 						buttonObject.transform.parent = nextLocator;

@@ -354,7 +354,7 @@ public class UIStageSelect : UIController
                 {
                     continue;
                 }
-                m_EffectPlanet[i] = Instantiate(m_EffectPrefab[i]) as GameObject;
+                m_EffectPlanet[i] = Instantiate(m_EffectPrefab[i]);
                 if (m_EffectPlanet[i] != null)
                 {
                     m_EffectPlanet[i].SetActive(false);

@@ -266,8 +266,7 @@ public class UIManager : MonoBehaviour {
 		string		package_name = "com.whatsapp";
 		if( Native.checkInstallPackage( package_name ))
 		{
-			string share_url = message;
-			Native.OpenWhatsAppURL( share_url );
+			Native.OpenWhatsAppURL( message );
 		}
 	}
 
@@ -741,7 +740,7 @@ public class UIManager : MonoBehaviour {
             yield break;
         }
 
-		WWW www = new WWW(new string(url.ToCharArray()));
+		WWW www = new WWW(url);
 		yield return www;
 		m_SendResponse = new JSONObject( www.text );
 		if( www.error == null &&

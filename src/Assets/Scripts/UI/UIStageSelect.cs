@@ -338,11 +338,11 @@ public class UIStageSelect : UIController
         Singleton<RewardManager>.I.CheckInstalledPackage();
 
         // 進行度からワールドを取り出し
-        int stageProgress = GameController.GetInstance().NowStageCount / 20;
+        int stageProgress = GameController.GetInstance().NowStageCount / MAX_STAGE;
 
         // ドラッグパネルの移動
         var draggablePosition = m_DraggablePanel.transform.localPosition;
-        draggablePosition.x = stageProgress * -500f;
+        draggablePosition.x = stageProgress * -WORLD_MARGIN.x;
         m_DraggablePanel.transform.localPosition = draggablePosition;
 
         if (m_EffectPrefab != null)

@@ -46,7 +46,7 @@ public class UIResultClear : UIRetryMenuBase
 			AttachEventToButtonMessage(ref m_ButtonInfo[i]);
 		}
 
-		int top_num = GameController.I.StageListObj.Param[GameController.I.NowStageCount].GetStagePrefix();
+		int stage_prefix = GameController.I.StageListObj.Param[GameController.I.NowStageCount].GetStagePrefix();
 		if (CustomSaveData.save_field.starModeFlag) {
 			Native.TrackPageView("/s/clear/" + GameController.I.NowStageCount);
 		} else {
@@ -118,9 +118,9 @@ public class UIResultClear : UIRetryMenuBase
 		}
 
 		{
-			int stage_num = 0;
-			bool is_new_stage = !CustomSaveData.save_field.stageCleared.TryGetValue(top_num, out stage_num);
-			if (stage_num == 0 && is_new_stage
+			int saved_star_num = 0;
+			bool is_new_stage = !CustomSaveData.save_field.stageCleared.TryGetValue(stage_prefix, out saved_star_num);
+			if (saved_star_num == 0 && is_new_stage
 				&& GameController.I.NowStageCount != 0
 				&& (GameController.I.NowStageCount + 1) % 20 == 0) {
 				if (GameController.I.NowStageCount == 79 && !CustomSaveData.save_field.starModeFlag) {
@@ -141,8 +141,8 @@ public class UIResultClear : UIRetryMenuBase
 				});
 			}
 
-			if (GameController.I.CurrentObject.StarCount >= stage_num) {
-				CustomSaveData.save_field.stageCleared[top_num] = GameController.I.CurrentObject.StarCount;
+			if (GameController.I.CurrentObject.StarCount >= saved_star_num) {
+				CustomSaveData.save_field.stageCleared[stage_prefix] = GameController.I.CurrentObject.StarCount;
 				CustomSaveData.Save();
 			}
 		}
@@ -373,23 +373,23 @@ public class UIResultClear : UIRetryMenuBase
 		if (currentStage == 60) {
 			Singleton<GooglePlayGameService>.I.UnlockAchievement("<ACHIEVEMENT_ID_CONTINUE_60>", 100.0f);
 		}
-		var n = GameController.GetInstance().CurrentObject.GetPlayerKind();
-		if (n == BackGroundBase.KIND.RED) {
+		var kind = GameController.GetInstance().CurrentObject.GetPlayerKind();
+		if (kind == BackGroundBase.KIND.RED) {
 			Singleton<GooglePlayGameService>.I.UnlockAchievement("<ACHIEVEMENT_ID_COLOR_BALL_1>", 100.0f);
 		}
-		else if (n == BackGroundBase.KIND.BLUE) {
+		else if (kind == BackGroundBase.KIND.BLUE) {
 			Singleton<GooglePlayGameService>.I.UnlockAchievement("<ACHIEVEMENT_ID_COLOR_BALL_2>", 100.0f);
 		}
-		else if (n == BackGroundBase.KIND.YELLOW) {
+		else if (kind == BackGroundBase.KIND.YELLOW) {
 			Singleton<GooglePlayGameService>.I.UnlockAchievement("<ACHIEVEMENT_ID_COLOR_BALL_3>", 100.0f);
 		}
-		else if (n == BackGroundBase.KIND.PURPLE) {
+		else if (kind == BackGroundBase.KIND.PURPLE) {
 			Singleton<GooglePlayGameService>.I.UnlockAchievement("<ACHIEVEMENT_ID_COLOR_BALL_4>", 100.0f);
 		}
-		else if (n == BackGroundBase.KIND.GREEN) {
+		else if (kind == BackGroundBase.KIND.GREEN) {
 			Singleton<GooglePlayGameService>.I.UnlockAchievement("<ACHIEVEMENT_ID_COLOR_BALL_5>", 100.0f);
 		}
-		else if (n == BackGroundBase.KIND.ORANGE) {
+		else if (kind == BackGroundBase.KIND.ORANGE) {
 			Singleton<GooglePlayGameService>.I.UnlockAchievement("<ACHIEVEMENT_ID_COLOR_BALL_6>", 100.0f);
 		}
 		if (CustomSaveData.save_field.inkCount > 100) {

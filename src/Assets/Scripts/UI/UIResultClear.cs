@@ -32,9 +32,9 @@ public class UIResultClear : UIRetryMenuBase
 		new ButtonCallbackInfo("Panel Rank/Button Retry",               "OnPushRetry"),
 	};
 
-	private Transform[] m_StarHaloSprite = new Transform[3];
-	private Vector3[]   m_StarHaloScale = new Vector3[3];
-	private UISprite[]  m_StarSprite = new UISprite[3];
+	private Transform[] m_StarHaloSprite = new Transform[MAX_STAR_NUM];
+	private Vector3[]   m_StarHaloScale = new Vector3[MAX_STAR_NUM];
+	private UISprite[]  m_StarSprite = new UISprite[MAX_STAR_NUM];
 
 	// Use this for initialization
 	void Awake()
@@ -306,7 +306,7 @@ public class UIResultClear : UIRetryMenuBase
 	private void UnlockAchievement()
 	{
 		int STAGE_NUM = 20;
-		int GET_ALL_STAR_NUM = STAGE_NUM*3;
+		int GET_ALL_STAR_NUM = STAGE_NUM*MAX_STAR_NUM;
 		int currentStage = GameController.I.NowStageCount;
 		Dictionary<int, int> stageCleared = CustomSaveData.save_field.stageCleared;
 

@@ -78,7 +78,7 @@ public class UIResultAds : MonoBehaviour
 				yield break;
 			}
 
-			GameObject button = Instantiate(m_LinkButtonPrefab) as GameObject;
+			GameObject button = Instantiate(m_LinkButtonPrefab);
 			Transform trans = button.transform;
 			trans.parent = transform;
 			trans.name = ICON_PREFIX + index;

@@ -41,8 +41,7 @@ public class UIRankingPanel : MonoBehaviour
 
 		if(	mine )
 		{
-			int rr					= (int)(m_MyScoreColor.r * 255);
-			string code_r			= rr.ToString( "X2" );
+			string code_r			= ((int)(m_MyScoreColor.r * 255)).ToString( "X2" );
 			string code_g			= ((int)(m_MyScoreColor.g * 255)).ToString( "X2" );
 			string code_b			= ((int)(m_MyScoreColor.b * 255)).ToString( "X2" );
 			string code				= "[" + code_r + code_g + code_b + "]";

@@ -69,7 +69,7 @@ public class UIResultClear : UIRetryMenuBase
 
 		Transform rank_obj = self_trans.FindChild("Panel Rank");
 		if (rank_obj != null) {
-			m_PanelRank = rank_obj.gameObject.gameObject;
+			m_PanelRank = rank_obj.gameObject;
 			if (m_PanelRank != null) {
 				Transform rank_label_obj = m_PanelRank.transform.FindChild("Label Rank");
 				if (rank_label_obj != null) {
@@ -192,7 +192,6 @@ public class UIResultClear : UIRetryMenuBase
 		float end_point = score/2f;
 
 		float time = 0;
-		int i = 0;
 		while (time < 2.0f) {
 			time += Time.deltaTime;
 			float result_score = time*end_point;

@@ -22,7 +22,7 @@ public class UIRanking : UIController
 	[SerializeField]	UIRankingTabButton		m_WeeklyButton;
 	[SerializeField]	UIRankingTabButton		m_MyRankingButton;
 	[SerializeField]	Color					m_MyScoreColor = Color.white;
-	private				GameObject[]			m_MyTrackRecords = new GameObject[11];
+	private				GameObject[]			m_MyTrackRecords = new GameObject[(int)SaveData.TRACK_RECORD.MAX_NUM];
 
 	protected override	void	OnEnter()
 	{
@@ -86,7 +86,7 @@ public class UIRanking : UIController
 			Transform root = base.transform.FindChild( "Panel Middle/Icon" );
 			if( root != null )
 			{
-				for( int i = 0; i < 11; i++ )
+				for( int i = 0; i < (int)SaveData.TRACK_RECORD.MAX_NUM; i++ )
 				{
 					m_MyTrackRecords[i]	= root.FindChild( "Sprite (rank_" + i.ToString("D2") + ")" ).gameObject;
 					if( m_MyTrackRecords[i] != null )
@@ -137,7 +137,7 @@ public class UIRanking : UIController
 		}
 		m_MyHighScoreLabel.text	= App.UI.GetCommonMessage(Message.Common_msg.BEST_SCORE) + " " + code + App.GameControl.RankingHighScore + "[-]";
 		if(		(int)SaveData.SystemSaveData.TrackRecord > -1
-			&&	(int)SaveData.SystemSaveData.TrackRecord < 11
+			&&	(int)SaveData.SystemSaveData.TrackRecord < (int)SaveData.TRACK_RECORD.MAX_NUM
 			&&	m_MyTrackRecords[(int)SaveData.SystemSaveData.TrackRecord] != null 
 		)
 		{

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class UIRankingPanel : MonoBehaviour
 {
-	private	const	int					MAX_TRACK_RECORD_NUM	= 11;
+	private	const	int					MAX_TRACK_RECORD_NUM	= (int)SaveData.TRACK_RECORD.MAX_NUM;
 	[SerializeField]	UILabel			m_NameLabel;
 	[SerializeField]	UILabel			m_ScoreLabel;
 	[SerializeField]	GameObject		m_RankParentObject;

@@ -5,7 +5,6 @@ public class UIRecommendApp : UIController
 {
 	private	WebViewObject	m_WebView;
 	[SerializeField]	private	UIButtonMessage		m_CloseButtonMessage;
-	string display_name = "portrait";
 	
 	public override void Open()
 	{

@@ -318,7 +318,7 @@ public class RankingController : MonoBehaviour {
 		Native.loadingStop();
 	}
 
-    public void sendData2(string userKey,int score,string userName,string data)
+    public void sendScoreData(string userKey,int score,string userName,string data)
     {
         //プラットフォームに合わせてOsを設定する
         string Os = string.Empty;
@@ -353,14 +353,14 @@ public class RankingController : MonoBehaviour {
 	/// ユーザー名登録時　サーバーにスコア送信処理
 	/// </summary>
 	public void sendDataAndUserCreate(string userName) {
-		this.sendData2(m_EncryptedUniqueId, SaveData.SystemSaveData.CurrentRankingPoint, userName ,((int)SaveData.SystemSaveData.TrackRecord).ToString() );
+		this.sendScoreData(m_EncryptedUniqueId, SaveData.SystemSaveData.CurrentRankingPoint, userName ,((int)SaveData.SystemSaveData.TrackRecord).ToString() );
 	}
 
 	/// <summary>
 	/// ゲームオーバー時にサーバーにランキング送信処理
 	/// </summary>
 	public void sendData() {
-		this.sendData2(m_EncryptedUniqueId, SaveData.SystemSaveData.CurrentRankingPoint,SaveData.SystemSaveData.UserName ,((int)SaveData.SystemSaveData.TrackRecord).ToString() );
+		this.sendScoreData(m_EncryptedUniqueId, SaveData.SystemSaveData.CurrentRankingPoint,SaveData.SystemSaveData.UserName ,((int)SaveData.SystemSaveData.TrackRecord).ToString() );
 	}
 
 	//トグルで選択されたランキングを取得

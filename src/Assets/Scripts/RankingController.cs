@@ -176,14 +176,12 @@ public class RankingController : MonoBehaviour {
 					return data;
 				};
 
-				int total_count = 0;
-				total_count = in_rankingData.keys.Count;
+				int total_count = in_rankingData.keys.Count;
 
 				List<RankingData> top_100_list = new List<RankingData>();
 				int index = 1;
 				while ( in_rankingData.keys.Contains(index.ToString()) && index <= 100 ) {
-					var data_list1 = GetIndexData( index );
-					top_100_list.Add( data_list1 );
+					top_100_list.Add( GetIndexData( index ) );
 					index++;
 				}
 
@@ -207,8 +205,7 @@ public class RankingController : MonoBehaviour {
 
 					for(int i = start_index; i < end_index; ++i){
 						if(! in_rankingData.keys.Contains(i.ToString())) break;
-						var data_list2 = GetIndexData(i);
-						my_ranking_list.Add(data_list2);
+						my_ranking_list.Add(GetIndexData(i));
 						if(i == my_rank) {
 							my_ranking_data = GetIndexData(i);
 						}
@@ -250,8 +247,7 @@ public class RankingController : MonoBehaviour {
 
 					index = 1;
 					while ( in_rankingData.keys.Contains(index.ToString()) && index <= 100 ) {
-						var data_list = GetIndexData(index);
-						weekly_list.Add( data_list );
+						weekly_list.Add( GetIndexData(index) );
 						index++;
 					}
 				}

@@ -145,8 +145,7 @@ public class SoundManager : MonoBehaviour
 	}
 	private string GetBGMKey( int handle)
 	{
-		string key = m_BGMs.Where(entry => entry.Value.UniqueNumber == handle).Select(entry => entry.Key).FirstOrDefault();
-		return key;
+		return m_BGMs.Where(entry => entry.Value.UniqueNumber == handle).Select(entry => entry.Key).FirstOrDefault();
 	}
 	private SoundSetting GetSoundSetting( string key, SoundManager.SOUND_KIND kind)
 	{
@@ -414,8 +413,7 @@ public class SoundManager : MonoBehaviour
 		// 同じのを検索
 		for ( int i = 0; i < m_Object.Length; i++)
 		{
-			SoundObject work = null;
-			work = m_Object[ i];
+			SoundObject work = m_Object[ i];
 
 			// 未登録は無視
 			if ( work.IsReady() == true)

@@ -142,7 +142,7 @@ public class RankingController : MonoBehaviour {
 		form.AddField( "app_id", 		appId				);
 		form.AddField( "ranking_id", 	rankingId			);
 		form.AddField( "ranking_type", 	rankingType			);
-		form.AddField( "ranking_term", 	0					);	//ランキング期間タイプ　0total 1dayly 2weekly
+		form.AddField( "ranking_term", 	(int)RANKING_TERM.TOTAL );	//ランキング期間タイプ　0total 1dayly 2weekly
 		form.AddField( "order", 		order				);
 		form.AddField( "limit", 		limit				);
 		

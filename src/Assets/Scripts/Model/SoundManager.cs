@@ -179,34 +179,34 @@ public class SoundManager : MonoBehaviour
 		// 再生中じゃないか？
 		if ( CheckPlay( key) == true)
 		{
-			return -1;
+			return ERROR_HANDLE;
 		}
 
 		// サウンド作業領域取得.
 		SoundObject work = GetWork();
 		if(work == null) {
-			return -1;
+			return ERROR_HANDLE;
 		}
 		// サウンド検索.
 		SoundSetting setting = GetSoundSetting( key, kind);
 		if ( setting == null)
 		{
-			return -1;
+			return ERROR_HANDLE;
 		}
 		if(setting.Clip == null){
-			return -1;
+			return ERROR_HANDLE;
 		}
 		// AudioSource.
 		GameObject obj = GetAudioSource( kind);
 		if(obj == null) {
-			return -1;
+			return ERROR_HANDLE;
 		}
 		if(work.Init(obj) == false) {
-			return -1;
+			return ERROR_HANDLE;
 		}
 		// サウンド再生.
 		if ( work.Play( kind, key, setting.Clip, fadeTime, setting.Volume, true) == false) {
-			return -1;
+			return ERROR_HANDLE;
 		}
 		return work.GetHandle();
 	}
@@ -219,7 +219,7 @@ public class SoundManager : MonoBehaviour
 	{
 		if ( SaveData.SystemSaveData.BGEnabled == false)
 		{
-			return -1;
+			return ERROR_HANDLE;
 		}
 		
 		// ラストBGMを記録
@@ -575,7 +575,7 @@ public class SoundManager : MonoBehaviour
 
 	public void StopAll()
 	{
-		m_LastBGMName = Enumerable.Repeat( string.Empty, 4).ToArray();
+		m_LastBGMName = Enumerable.Repeat( string.Empty, (int)SOUND_KIND.MAX_BGM_NUM).ToArray();
 
 		for ( int i = 0; i < m_Object.Length; i++)
 		{

@@ -153,7 +153,7 @@ public class SoundManager : MonoBehaviour
 		{
 			return null;
 		}
-		if ( kind == SOUND_KIND.MAX_BGM_NUM)
+		if ( kind == SOUND_KIND.SE)
 		{
 			if ( m_SEs.ContainsKey( key) == false)
 			{
@@ -401,7 +401,7 @@ public class SoundManager : MonoBehaviour
 		}
 
 		// キー検索
-		SoundSetting setting = GetSoundSetting( key, SoundManager.SOUND_KIND.MAX_BGM_NUM);
+		SoundSetting setting = GetSoundSetting( key, SoundManager.SOUND_KIND.SE);
 		if ( setting == null)
 		{
 			return 0;
@@ -422,7 +422,7 @@ public class SoundManager : MonoBehaviour
 			}
 
 			// 種類が違ったら見ない
-			if ( work.IsSounKind( SOUND_KIND.MAX_BGM_NUM) == false)
+			if ( work.IsSounKind( SOUND_KIND.SE) == false)
 			{
 				continue;
 			}
@@ -442,7 +442,7 @@ public class SoundManager : MonoBehaviour
 		}
 
 		// サウンド再生
-		if ( work2.Play( SoundManager.SOUND_KIND.MAX_BGM_NUM, key, setting.Clip, fadeTime, volume < 0.0f ? setting.Volume : volume, loop) == false)
+		if ( work2.Play( SoundManager.SOUND_KIND.SE, key, setting.Clip, fadeTime, volume < 0.0f ? setting.Volume : volume, loop) == false)
 		{
 			return 0;
 		}
@@ -460,7 +460,7 @@ public class SoundManager : MonoBehaviour
 		{
 			return false;
 		}
-		work.Stop( SOUND_KIND.MAX_BGM_NUM, fade);
+		work.Stop( SOUND_KIND.SE, fade);
 		return true;
 	}
 	/// <summary>
@@ -550,7 +550,7 @@ public class SoundManager : MonoBehaviour
 			}
 			if ( obj.IsSoundName( str) == true)
 			{
-				obj.Stop( SOUND_KIND.MAX_BGM_NUM, fade);
+				obj.Stop( SOUND_KIND.SE, fade);
 			}
 		}
 	}

@@ -233,7 +233,7 @@ public class SoundObject {
 
 		// SEで一回だけの場合のみ
 		// PlayOneShot使用
-		if ( kind == SoundManager.SOUND_KIND.MAX_BGM_NUM && loop == false)
+		if ( kind == SoundManager.SOUND_KIND.SE && loop == false)
 		{
 			m_OneShotFlag = true;
 			m_PlayTime = 0.0f;

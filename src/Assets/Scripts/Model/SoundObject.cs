@@ -67,7 +67,7 @@ public class SoundObject {
 			return false;
 		}
 		// objをインスタンス化し、m_objにaddする.
-		m_Object = (GameObject) Object.Instantiate(obj);
+		m_Object = Object.Instantiate(obj);
 		if(m_Object == null) {
 			return false;
 		}

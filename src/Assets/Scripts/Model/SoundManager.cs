@@ -120,11 +120,11 @@ public class SoundManager : MonoBehaviour
 	void Update() {
 		// 音を一時停止にする
 		if(Native.getSoundResume() == 0) {
-			AudioListener.pause = false;;
+			AudioListener.pause = false;
 			AudioListener.volume = 1f;
 		}
 		else {
-			AudioListener.pause = true;;
+			AudioListener.pause = true;
 			AudioListener.volume = 0.0f;
 		}
 

@@ -94,8 +94,8 @@ public class RankingController : MonoBehaviour {
 		if(www.error == null && m_SendResponse != null && m_SendResponse.GetField( "status" ) != null) {
 
 			if(m_SendResponse.GetField( "status" ).b) {
-				var un = SaveData.SystemSaveData.UserName;
-				if(string.IsNullOrEmpty(un))
+				var user_name = SaveData.SystemSaveData.UserName;
+				if(string.IsNullOrEmpty(user_name))
 				{
 					SaveData.SystemSaveData.UserName = m_SendResponse.GetField("userName").str;
 				}

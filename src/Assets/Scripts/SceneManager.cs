@@ -19,9 +19,9 @@ public class SceneManager : Singleton<SceneManager> {
 		}
 		m_Semaphore = true;
 		
-		var cl = Application.loadedLevelName;
+		var current_level = Application.loadedLevelName;
 		foreach(var s in m_MergeScene) {
-			if(s == cl) continue;
+			if(s == current_level) continue;
 			Application.LoadLevelAdditive( s );
 		}
 	}

@@ -56,11 +56,11 @@ public class UIController : MonoBehaviour {
 	public UIRoot Root {
 		get { 
 			if(m_RootUI == null) {
-				var l = " Portrait";
+				var display_mode = " Portrait";
 				if(App.GameControl.LandscapeMode) {
-					l = " Landscape";
+					display_mode = " Landscape";
 				}
-				var robj = GameObject.Find( "Common/UI Root (2D)" + l );
+				var robj = GameObject.Find( "Common/UI Root (2D)" + display_mode );
 				if( robj == null ) {
 					return null;
 				}

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Google Play ゲームサービス(実績).
-/// サインインのサービスは作り直していないので、UnityのSocialで報告する.
+/// UnityのSocialで報告する.
 /// </summary>
 public class GooglePlayGameService : Singleton<GooglePlayGameService>
 {

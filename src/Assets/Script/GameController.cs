@@ -356,10 +356,10 @@ public class GameController : GameControllerBase
     }
     private void InitItemList()
     {
-        GameObject[] objys = Resources.LoadAll<GameObject>("ItemList/");
-        for (int i = 0; i < objys.Length; i++)
+        GameObject[] prefabs = Resources.LoadAll<GameObject>("ItemList/");
+        for (int i = 0; i < prefabs.Length; i++)
         {
-            ItemList.Add(objys[i].name, objys[i]);
+            ItemList.Add(prefabs[i].name, prefabs[i]);
         }
     }
 

@@ -6,12 +6,12 @@ public class GameState_HintUse : State<GameController>
     public override void OnEnter()
 	{
         m_Select = -1;
-        App.UI.Dialog.ShowYesNo(App.UI.GetGameMessage(Message.Game_msg.HINT_USE), (DIALOG_BUTTON butto) =>
+        App.UI.Dialog.ShowYesNo(App.UI.GetGameMessage(Message.Game_msg.HINT_USE), (DIALOG_BUTTON button) =>
 			{
-                if( butto == DIALOG_BUTTON.YES ){
+                if( button == DIALOG_BUTTON.YES ){
                     m_Select = 0;
 				}
-                if( butto == DIALOG_BUTTON.NO || butto == DIALOG_BUTTON.CANCEL ){
+                if( button == DIALOG_BUTTON.NO || button == DIALOG_BUTTON.CANCEL ){
                     m_Select = 1;
                 }
             });

@@ -477,7 +477,7 @@ public class GameController : GameControllerBase
     }
     public bool ReqHintMode()
     {
-        bool hitinput = false;
+        bool hadInput = false;
         if (GetHintMode())
         {
             return false;
@@ -490,11 +490,11 @@ public class GameController : GameControllerBase
         CustomSaveData.Save();
         if (m_InputCount > 0)
         {
-            hitinput = true;
+            hadInput = true;
             ReqChangeStage();
         }
         SetHintMode(true);
-        if (!hitinput)
+        if (!hadInput)
         {
             ChangeState(STATE.PLAYER_WAIT);
         }

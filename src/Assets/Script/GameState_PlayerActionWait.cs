@@ -22,10 +22,10 @@ public class GameState_PlayerActionWait : State<GameController>
         {
             if (Singleton<ItemManager>.GetInstance().UpdateItem())
             {
-                int no = 0;
+                int dis = 0;
                 int x = Owner.CurrentObject.GetPositionX();
                 int y = Owner.CurrentObject.GetPositionY();
-                ItemVacuum vacuum = Singleton<ItemManager>.GetInstance().IsHitVacuum(Owner.CurrentObject.NowVacuumObj, ref no, x, y, false);
+                ItemVacuum vacuum = Singleton<ItemManager>.GetInstance().IsHitVacuum(Owner.CurrentObject.NowVacuumObj, ref dis, x, y, false);
                 if (vacuum != null)
                 {
                     Owner.CurrentObject.NowVacuumObj = vacuum.GetComponent<ItemBase>();

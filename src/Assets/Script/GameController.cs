@@ -374,7 +374,7 @@ public class GameController : GameControllerBase
 
     public STATE GetCurrentStateNo()
     {
-        return (STATE)m_StateManager.CurrentStateNo;
+        return m_StateManager.CurrentStateNo;
     }
 
     // 盤面をリセット.
@@ -404,7 +404,7 @@ public class GameController : GameControllerBase
 
     public bool CreatePlayer( StageDataList stageData )
     {
-        GameObject prefab = Instantiate(PlayerPrefab) as GameObject;
+        GameObject prefab = Instantiate(PlayerPrefab);
         if( prefab != null )
         {
             m_Player = prefab.GetComponent<Player>();
@@ -574,7 +574,7 @@ public class GameController : GameControllerBase
         ReleasePlanetPostEffect();
         if (planetID < 0) planetID = 0;
         if (planetID >= (int)PLANET.NUM) planetID = (int)PLANET.NUM - 1;
-        PlanetEffect = Instantiate(PlanetEffectPrefab[planetID]) as GameObject;
+        PlanetEffect = Instantiate(PlanetEffectPrefab[planetID]);
     }
     public void ReleasePlanetPostEffect()
     {
@@ -590,7 +590,7 @@ public class GameController : GameControllerBase
         ReleasePlanetBackGround();
         if (planetID < 0) planetID = 0;
         if (planetID >= (int)PLANET.NUM) planetID = (int)PLANET.NUM - 1;
-        PlanetBackGround = Instantiate(PlanetBackPrefab[(int)planetID]) as PlanetBase;
+        PlanetBackGround = Instantiate(PlanetBackPrefab[planetID]);
         if (PlanetBackGround != null)
         {
             PlanetBackGround.transform.parent = PlanetRoot.transform;

@@ -66,7 +66,7 @@ public class Tile : MonoBehaviour {
 		mesh.triangles = indices;
 		
 		// UV
-		var uv0 = ( ( exPlane )this.sprite ).meshFilter.sharedMesh.uv;
+		var uv0 = this.sprite.meshFilter.sharedMesh.uv;
 		foreach ( var i in uv0 )
 		{
 			Debug.Log( i );

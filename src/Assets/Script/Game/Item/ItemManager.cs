@@ -42,7 +42,7 @@ public class ItemManager : Singleton<ItemManager>
 			return null;
 		}
 		
-		obj = GameObject.Instantiate(prefab) as GameObject;
+		obj = GameObject.Instantiate(prefab);
 		if( obj != null )
 		{
 			item = obj.GetComponent<ItemBase>();

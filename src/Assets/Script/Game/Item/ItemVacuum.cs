@@ -107,7 +107,7 @@ public class ItemVacuum : ItemBase
 		{
 			Common.Move(Direction, ref x, ref y);
 			
-			obj = GameObject.Instantiate(VacuumEffectPrefab) as GameObject;
+			obj = GameObject.Instantiate(VacuumEffectPrefab);
 			if( obj != null )
 			{
 				effect = obj.GetComponent<EffectVacuum>();

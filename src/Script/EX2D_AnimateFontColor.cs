@@ -10,7 +10,7 @@ public class EX2D_AnimateFontColor : MonoBehaviour {
 	void Start () {
 		if (targetLabel == null)
 		{
-			targetLabel = gameObject.GetComponent<exSpriteFont>() as exSpriteFont;
+			targetLabel = gameObject.GetComponent<exSpriteFont>();
 		}
 	}
 	

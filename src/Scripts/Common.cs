@@ -623,7 +623,7 @@ public static class Common
 
 		for (int i = 0; i < obj.Length; i++) {
 			if (obj[i] == null) {
-				obj[i] = (GameObject)Object.Instantiate(inst);
+				obj[i] = Object.Instantiate(inst);
 				cr = obj[i];
 			
 				isSuccess = true;
@@ -651,7 +651,7 @@ public static class Common
 			obj = null;
 		} 
 			
-		obj = (GameObject)Object.Instantiate(particle);
+		obj = Object.Instantiate(particle);
 		if (obj == null) {
 				return false;
 		}
@@ -724,7 +724,7 @@ public static class Common
 	 */
 	public static GameObject AddChild(GameObject root, GameObject prefab)
 	{
-		var go = Object.Instantiate(prefab) as GameObject;
+		var go = Object.Instantiate(prefab);
 		if (go != null) {
 			go.transform.parent = root.transform;
 		}

@@ -70,7 +70,7 @@ public class TiledEXSprite : MonoBehaviour
 		{
 			for ( var j = 0; j < this.x; ++j )
 			{
-				var sprite = Object.Instantiate(this.spritePrefab) as exSprite;
+				var sprite = Object.Instantiate(this.spritePrefab);
 
 				if (this.flipOdd)
 				{

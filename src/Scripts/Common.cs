@@ -303,13 +303,13 @@ public static class Common
 		float time3 = Mathf.Pow(time, 3.0f);
 		float time2 = Mathf.Pow(time, 2.0f);
 
-		float timeP3 = time;
+		float timeP1 = time;
 		float timeP0 = 1.0f;
 
-		float val1 = (2.0f) * (time3) + (-3.0f) * (time2) + (0.0f) * (timeP3) + (1.0f) * (timeP0);
-		float val2 = (-2.0f) * (time3) + (3.0f) * (time2) + (0.0f) * (timeP3) + (0.0f) * (timeP0);
-		float val3 = (1.0f) * (time3) + (-2.0f) * (time2) + (1.0f) * (timeP3) + (0.0f) * (timeP0);
-		float val4 = (1.0f) * (time3) + (-1.0f) * (time2) + (0.0f) * (timeP3) + (0.0f) * (timeP0);
+		float val1 = (2.0f) * (time3) + (-3.0f) * (time2) + (0.0f) * (timeP1) + (1.0f) * (timeP0);
+		float val2 = (-2.0f) * (time3) + (3.0f) * (time2) + (0.0f) * (timeP1) + (0.0f) * (timeP0);
+		float val3 = (1.0f) * (time3) + (-2.0f) * (time2) + (1.0f) * (timeP1) + (0.0f) * (timeP0);
+		float val4 = (1.0f) * (time3) + (-1.0f) * (time2) + (0.0f) * (timeP1) + (0.0f) * (timeP0);
 
 		pos.x = val1 * sPos.x + val2 * dPos.x + val3 * sVel.x + val4 * dVel.x; 
 		pos.y = val1 * sPos.y + val2 * dPos.y + val3 * sVel.y + val4 * dVel.y; 

@@ -157,7 +157,7 @@ public class StageDataList: DataClassBase
 		return false;
 	}
 	
-	private bool GetHintData(string tagName,ref HintData item)
+	private bool GetHintData(string tagName,ref HintData hint)
 	{
 		if(hintBaseData ==null)
 		{
@@ -168,7 +168,7 @@ public class StageDataList: DataClassBase
 		{
 			if(string.Equals(hintBaseData[i].keyWord,tagName))
 			{
-				item.dir = hintBaseData[i].dir;
+				hint.dir = hintBaseData[i].dir;
 				return true;
 			}
 			

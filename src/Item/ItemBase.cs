@@ -95,7 +95,7 @@ public class ItemBase : MonoBehaviour
       m_TargetPositionY = yIndex;
       m_Width = Width;
       m_Height = Height;
-      transform.localPosition = new Vector3(OffSetPosition.x, OffSetPosition.y, GameController.GetInstance().ItemDepth-((int)(m_PositionX + ((m_Height - m_PositionY)*m_Width))/m_Height*m_Width));
+      transform.localPosition = new Vector3(OffSetPosition.x, OffSetPosition.y, GameController.GetInstance().ItemDepth-((m_PositionX + ((m_Height - m_PositionY)*m_Width))/m_Height*m_Width));
       if (ShadowFlag == true) {
           GameObject wkObj = null;
           wkObj = Instantiate (ShadowPrefab) as GameObject;

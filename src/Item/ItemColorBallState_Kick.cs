@@ -81,8 +81,8 @@ public class ItemColorBallState_Kick : State<ItemColorBall>
       m_MoveTime = m_MoveTimeMax;
     }
     Vector2 position = Common.Bezier (m_Position, m_MoveTime / m_MoveTimeMax);
-    Vector2 org =  (Vector2)Common.GetMapPosition (Owner.GetPositionX (), Owner.GetPositionY (), GameController.GetInstance ().stageData.stageSettingData.Width, GameController.GetInstance ().stageData.stageSettingData.Height); 
-    ((exPlane)Owner.SpriteObj).offset = position + org;
+    Vector2 org =  Common.GetMapPosition (Owner.GetPositionX (), Owner.GetPositionY (), GameController.GetInstance ().stageData.stageSettingData.Width, GameController.GetInstance ().stageData.stageSettingData.Height); 
+    Owner.SpriteObj.offset = position + org;
 
     if (m_MoveTime >= m_MoveTimeMax) {
       App.Sound.PlaySE ("COLORBALL");

@@ -94,13 +94,10 @@ public class BackGroundManager : Singleton<BackGroundManager>
 
 	public BackGroundBase GetObject(int xIndex,int yIndex)
 	{
-		BackGroundBase cs = null;
-
 		if(!m_Dictionary.ContainsKey(xIndex + "," + yIndex)) {
 			return null;
 		}
-		cs = m_Dictionary[xIndex + "," + yIndex];
-		return cs;
+		return m_Dictionary[xIndex + "," + yIndex];
 	}
 	public void ChangeBackGround(BackGroundBase.KIND kind,int xIndex,int yIndex,int width,int height)
 	{
@@ -226,7 +223,6 @@ public class BackGroundManager : Singleton<BackGroundManager>
 
 	public int GetStopPosition(BackGroundBase.KIND kind,ref int posX,ref int posY,ref int dis,int moveX,int moveY,int width,int height,ref bool wallFlag)
 	{
-		BackGroundBase selfObj = null;
 		int cx = posX;
 		int cy = posY;
 		int backX = posX;

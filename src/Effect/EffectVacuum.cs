@@ -33,25 +33,25 @@ public class EffectVacuum : EffectBase
 	}
 	public void SetDirection(Player.DIR dir)
 	{
-		Vector3 maxPos = Common.GetMapPosition(m_PositionX,m_PositionY,m_Width,m_Height);
+		Vector3 mapPos = Common.GetMapPosition(m_PositionX,m_PositionY,m_Width,m_Height);
 
 		m_Direction = dir;
 		if(m_Sprite != null) {
 		}
 		if(dir == Player.DIR.RIGHT) {
-			this.transform.localPosition = new Vector3(maxPos.x + GameController.GetInstance().BlockSize.y/2,maxPos.y,GameController.GetInstance().ItemDepth - (m_Height - m_PositionY));
+			this.transform.localPosition = new Vector3(mapPos.x + GameController.GetInstance().BlockSize.y/2,mapPos.y,GameController.GetInstance().ItemDepth - (m_Height - m_PositionY));
 			this.transform.localRotation = Quaternion.Euler(new Vector3(0.0f,90.0f,0.0f));
 		}
 		if(dir == Player.DIR.UP) {
-			this.transform.localPosition = new Vector3(maxPos.x,maxPos.y + GameController.GetInstance().BlockSize.y/2,GameController.GetInstance().ItemDepth - (m_Height - m_PositionY));
+			this.transform.localPosition = new Vector3(mapPos.x,mapPos.y + GameController.GetInstance().BlockSize.y/2,GameController.GetInstance().ItemDepth - (m_Height - m_PositionY));
 			this.transform.localRotation = Quaternion.Euler(new Vector3(270.0f,90.0f,0.0f));
 		}
 		if(dir == Player.DIR.LEFT) {
-			this.transform.localPosition = new Vector3(maxPos.x - GameController.GetInstance().BlockSize.y/2,maxPos.y,GameController.GetInstance().ItemDepth - (m_Height - m_PositionY));
+			this.transform.localPosition = new Vector3(mapPos.x - GameController.GetInstance().BlockSize.y/2,mapPos.y,GameController.GetInstance().ItemDepth - (m_Height - m_PositionY));
 			this.transform.localRotation = Quaternion.Euler(new Vector3(180.0f,90.0f,0.0f));
 		}
 		if(dir == Player.DIR.DOWN) {
-			this.transform.localPosition = new Vector3(maxPos.x,maxPos.y - GameController.GetInstance().BlockSize.y/2,GameController.GetInstance().ItemDepth - (m_Height - m_PositionY));
+			this.transform.localPosition = new Vector3(mapPos.x,mapPos.y - GameController.GetInstance().BlockSize.y/2,GameController.GetInstance().ItemDepth - (m_Height - m_PositionY));
 			this.transform.localRotation = Quaternion.Euler(new Vector3(90.0f,90.0f,0.0f));
 		}
 	}

@@ -15,7 +15,7 @@ public class HintFinger : MonoBehaviour
 	
 	exSprite m_Sprite= null;
 	bool m_Flag= false;
-	float m_Color = 0.0f;
+	float m_Alpha = 0.0f;
  	void Update()
 	{
 		m_Time += Time.deltaTime;
@@ -35,23 +35,23 @@ public class HintFinger : MonoBehaviour
 		
 		if(m_Flag)
 		{
-			m_Color += Time.deltaTime * 4.0f;
-			if (1 <= m_Color)
+			m_Alpha += Time.deltaTime * 4.0f;
+			if (1 <= m_Alpha)
 			{
-				m_Color = 1;
+				m_Alpha = 1;
 			}
 		}
 		else
 		{
-			m_Color -= Time.deltaTime * 4.0f;
-			if (0 >= m_Color)
+			m_Alpha -= Time.deltaTime * 4.0f;
+			if (0 >= m_Alpha)
 			{
-				m_Color = 0;
+				m_Alpha = 0;
 			}
 		}
 		
 		if(m_Sprite != null){
-			m_Sprite.color = new Color(1, 1, 1, m_Color);
+			m_Sprite.color = new Color(1, 1, 1, m_Alpha);
 		}
 	}
 	//************************************************************************
@@ -145,7 +145,7 @@ public class HintFinger : MonoBehaviour
 		
 		m_Time				= 0.0f;
 		m_Flag				= false;
-		m_Color				= 0.0f;
+		m_Alpha				= 0.0f;
 	}
 	//************************************************************************
 	/// <summary>

@@ -65,7 +65,7 @@ public class BackGroundBase : MonoBehaviour
 		}
 
 		if(PaintAnimPrefab != null) {
-			obj = Instantiate(PaintAnimPrefab) as GameObject;
+			obj = Instantiate(PaintAnimPrefab);
 			if(obj != null) {
 				PaintAnimObj = obj.GetComponent<exSpriteAnimation>();
                 PaintSpriteObj = obj.GetComponent<exSprite>();

@@ -14,7 +14,7 @@ public class BackGroundManager : Singleton<BackGroundManager>
 		BackGroundBase cs = null;
 		GameObject obj = null;
 
-		obj = Instantiate(BackGroundPrefab) as GameObject;
+		obj = Instantiate(BackGroundPrefab);
 		if(obj == null) {
 			return null;
 		}

@@ -98,7 +98,7 @@ public class ItemBase : MonoBehaviour
       transform.localPosition = new Vector3(OffSetPosition.x, OffSetPosition.y, GameController.GetInstance().ItemDepth-((m_PositionX + ((m_Height - m_PositionY)*m_Width))/m_Height*m_Width));
       if (ShadowFlag == true) {
           GameObject wkObj = null;
-          wkObj = Instantiate (ShadowPrefab) as GameObject;
+          wkObj = Instantiate (ShadowPrefab);
           if (wkObj != null)
           {
             m_ShadowObject = wkObj.GetComponent<exSprite>();

@@ -48,7 +48,7 @@ public class ItemStar : ItemBase
     }
 
     //　パーティクル生成.
-    m_ParticleObj = Instantiate (ParticlePrefab) as GameObject;
+    m_ParticleObj = Instantiate (ParticlePrefab);
     if (m_ParticleObj != null) {
       m_ParticleObj.transform.parent = transform;
       org.z = 0.0f;

@@ -56,11 +56,11 @@ public class UIController : MonoBehaviour {
 	public UIRoot Root {
 		get { 
 			if(m_RootUI == null) {
-				var display_mode = " Portrait";
+				var name_suffix = " Portrait";
 				if(App.GameControl.LandscapeMode) {
-					display_mode = " Landscape";
+					name_suffix = " Landscape";
 				}
-				var robj = GameObject.Find( "Common/UI Root (2D)" + display_mode );
+				var robj = GameObject.Find( "Common/UI Root (2D)" + name_suffix );
 				if( robj == null ) {
 					return null;
 				}

@@ -38,7 +38,7 @@ public static class SaveData {
 			set{m_CustomSaveDataVersion = value;}
 		}
 		
-		public bool BGEnabled {
+		public bool BGMEnabled {
 			get{return m_BGMEnabled;}
 			set{m_BGMEnabled = value;}
 		}

@@ -217,7 +217,7 @@ public class SoundManager : MonoBehaviour
 	/// <param name="fadeTime">フェードタイム.</param>
 	public int PlayBGM( string str, float fadeTime = 1.0f, SoundManager.SOUND_KIND kind = SOUND_KIND.BGM_00)
 	{
-		if ( SaveData.SystemSaveData.BGEnabled == false)
+		if ( SaveData.SystemSaveData.BGMEnabled == false)
 		{
 			return ERROR_HANDLE;
 		}
@@ -230,7 +230,7 @@ public class SoundManager : MonoBehaviour
 	public void RetryPlayBGM( string str)
 	{
 		// BGM ON のみ有効
-		if ( SaveData.SystemSaveData.BGEnabled == false)
+		if ( SaveData.SystemSaveData.BGMEnabled == false)
 		{
 			return ;
 		}
@@ -260,7 +260,7 @@ public class SoundManager : MonoBehaviour
 	/// <param name="fadeTime">フェード時間.</param>
 	public bool FadeBGM( string key, float fadeTime = 1.0f, SoundManager.SOUND_KIND kind = SOUND_KIND.BGM_00)
 	{
-		if ( SaveData.SystemSaveData.BGEnabled == false)
+		if ( SaveData.SystemSaveData.BGMEnabled == false)
 		{
 			return false;
 		}
@@ -343,7 +343,7 @@ public class SoundManager : MonoBehaviour
 	/// <param name="pause">一時停止するかどうかのフラグ.</param>
 	public bool PauseBGM( string key = "", bool pause = false, SoundManager.SOUND_KIND kind = SOUND_KIND.BGM_00)
 	{
-		if ( SaveData.SystemSaveData.BGEnabled == false)
+		if ( SaveData.SystemSaveData.BGMEnabled == false)
 		{
 			return false;
 		}

@@ -107,20 +107,20 @@ public class UISound : UIController
 	/// </summary>
 	private void OnPushSound()
 	{
-		SaveData.SystemSaveData.BGEnabled = !SaveData.SystemSaveData.BGEnabled;
+		SaveData.SystemSaveData.BGMEnabled = !SaveData.SystemSaveData.BGMEnabled;
 		
 		// falseの状態から進入した場合、BGMデータはすでに存在しない為
 		// Unpauseは使えない
-		if( SaveData.SystemSaveData.BGEnabled == false ) {
+		if( SaveData.SystemSaveData.BGMEnabled == false ) {
 			App.Sound.PauseAll(true);
-			SaveData.SystemSaveData.BGEnabled = false;
+			SaveData.SystemSaveData.BGMEnabled = false;
 			SaveData.SystemSaveData.SEEnabled = false;
 		} else {
 			string bgmKey = App.GameControl.MenuBGM_Key;
 			if( !string.IsNullOrEmpty(bgmKey) ) {
 				App.Sound.PlayBGM( bgmKey, 1.0f, SoundManager.SOUND_KIND.BGM_00 );
 			}
-			SaveData.SystemSaveData.BGEnabled = true;
+			SaveData.SystemSaveData.BGMEnabled = true;
 			SaveData.SystemSaveData.SEEnabled = true;
 		}
 		
@@ -133,7 +133,7 @@ public class UISound : UIController
 	/// </summary>
 	private void AdjustForUI()
 	{
-		bool enable = SaveData.SystemSaveData.BGEnabled;
+		bool enable = SaveData.SystemSaveData.BGMEnabled;
 		
 		m_SwitchWidthHalf = Mathf.Abs(m_Switch.transform.localPosition.x);
 		

@@ -654,15 +654,15 @@ public class UIStageSelect : UIController
     private void OnPushSound()
     {
         // サウンド設定をON/OFFを切り替え
-        SaveData.SystemSaveData.BGEnabled = !SaveData.SystemSaveData.BGEnabled;
+        SaveData.SystemSaveData.BGMEnabled = !SaveData.SystemSaveData.BGMEnabled;
 
         // BGMが停止状態だったのを動かすのはsound.PlayBGMで。状態を動かすのはPauseAll
-        if (SaveData.SystemSaveData.BGEnabled == false) {
+        if (SaveData.SystemSaveData.BGMEnabled == false) {
             App.Sound.PauseAll(true);
-            SaveData.SystemSaveData.BGEnabled = false;
+            SaveData.SystemSaveData.BGMEnabled = false;
             SaveData.SystemSaveData.SEEnabled = false;
         } else {
-            SaveData.SystemSaveData.BGEnabled = true;
+            SaveData.SystemSaveData.BGMEnabled = true;
             SaveData.SystemSaveData.SEEnabled = true;
             App.Sound.PlayBGM("SELECT", 1.0f, SoundManager.SOUND_KIND.BGM_00);
         }
@@ -677,7 +677,7 @@ public class UIStageSelect : UIController
     /// </summary>
     private void AdjustSoundUI()
     {
-        if (SaveData.SystemSaveData.BGEnabled == false) {
+        if (SaveData.SystemSaveData.BGMEnabled == false) {
             m_SoundSetting.color = Color.gray;
         } else {
             m_SoundSetting.color = Color.white;
